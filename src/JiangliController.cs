@@ -31,7 +31,7 @@ public class JiangliController : UnityEngine.MonoBehaviour {
 		// 40 bursts at 0.05-second gaps take about 2 seconds, then a 1-second pause before the
 		// wrap-up.
 		while(i>0){
-			UnityEngine.GameObject go=(UnityEngine.GameObject)UnityEngine.Instantiate(yanhua);
+			UnityEngine.GameObject go=(UnityEngine.GameObject)UnityEngine.Object.Instantiate(yanhua);
 			go.transform.parent = this.transform.parent;
 			go.transform.position=new UnityEngine.Vector3(UnityEngine.Random.Range(-250,250),UnityEngine.Random.Range(200,-150),1);
 			float scalesize = UnityEngine.Random.Range(-0.5f,2);

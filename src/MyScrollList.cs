@@ -25,10 +25,10 @@ public class MyScrollList : UnityEngine.MonoBehaviour {
 			spriteTemp.width=newList.viewableArea.x;
 			spriteTemp.height=newList.viewableArea.y;
 			spriteTemp.transform.parent = uiLic.transform;
-			UnityEngine.Destroy(spriteTemp.renderer);
+			UnityEngine.Object.Destroy(spriteTemp.renderer);
 			// itemMax must be at least 1, or i never advances and the outer loop never ends.
 			for(int j=0; j<itemMax; j++){
-				UIPanelTab uiPanelTemp = (UIPanelTab)UnityEngine.Instantiate(containerItems[i]);
+				UIPanelTab uiPanelTemp = (UIPanelTab)UnityEngine.Object.Instantiate(containerItems[i]);
 				uiPanelTemp.panelManager = upm;
 				// itemInfoPanels needs at least as many entries as containerItems.
 				uiPanelTemp.panel = 	itemInfoPanels[i];

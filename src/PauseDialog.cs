@@ -41,7 +41,7 @@ public class PauseDialog : MonoBehaviour
 	{	
 		GameInfo.memberInfo.musicState = !GameInfo.memberInfo.musicState;
 		
-		if(Main.main.soundManager)
+		if(Main.main.soundManager != null)
 		{
 			// Toggles the audio source rather than copying musicState, so the two must start out
 			// matching.

@@ -33,7 +33,7 @@ public class RaisingNums : MonoBehaviour
 		
 		numsPos = new Vector3( Mathf.Clamp(position.x + 15 , -120 * GameInfo.aspect, 100 * GameInfo.aspect), 0, Mathf.Clamp(position.z,-80,80));
 		
-		if( Main.main.texturesManager )
+		if( Main.main.texturesManager != null )
 		{
 			if( nBase < 15)
 				numsTex = Main.main.texturesManager.coinNums;

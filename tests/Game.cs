@@ -1,0 +1,40 @@
+// Starts the game through the player's own builders, in a fresh folder of its own for PlayerPrefs.json.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class Game : IDisposable
+{
+    public readonly string Folder = Directory.CreateTempSubdirectory("game").FullName;
+    public Player Player;
+
+    public string PrefsFile { get { return Path.Combine(Folder, "PlayerPrefs.json"); } }
+
+    public Game()
+    {
+        PlayerPrefs.FilePath = PrefsFile;
+        Application.platform = RuntimePlatform.LinuxPlayer;
+    }
+
+    // Starts the player (scene 0) and runs the given game time.
+    public Game Start(float seconds = 0.5f)
+    {
+        Player = Player.Start();
+        Engine.Run(seconds);
+        return this;
+    }
+
+    public void Do(params string[] commands)
+    {
+        foreach (string command in commands) Player.Execute(command);
+    }
+
+    public void Dispose()
+    {
+        Engine.Reset();
+        Directory.Delete(Folder, true);
+    }
+}
