@@ -88,7 +88,7 @@ namespace UnityEngine
             }
         }
 
-        static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values, new JsonSerializerOptions { WriteIndented = true })); }
+        static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values, new JsonSerializerOptions { WriteIndented = true, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping })); }
 
         public static string GetString(string key) { return Values.TryGetValue(key, out string v) ? v : ""; }
         public static void SetString(string key, string value) { Values[key] = value; Save(); }

@@ -442,7 +442,7 @@ public class iTween : MonoBehaviour
             case EaseType.easeInQuart: return t * t * t * t;
             case EaseType.easeOutQuart: return 1 - Mathf.Pow(1 - t, 4);
             case EaseType.easeOutBack: return 1 + 2.70158f * Mathf.Pow(t - 1, 3) + 1.70158f * Mathf.Pow(t - 1, 2);
-            case EaseType.spring: return 1 - Mathf.Cos(t * Mathf.PI * 2.5f) * (float)Math.Exp(-6 * t);
+            case EaseType.spring: return 1 - Mathf.Cos(t * Mathf.PI * 1.5f) * (float)Math.Exp(-4 * t);
             default: return t >= 1 ? 1 : 1 - Mathf.Pow(2, -10 * t);
         }
     }
