@@ -8,7 +8,7 @@ static class BootScenes
     {
         GameObject info = Build.Obj("GameInfo");
         Build.Add<GameInfo>(info);
-        Build.Add<PlayInfo>(info);
+        Build.Add<PlayInfo>(info).url = System.Environment.GetEnvironmentVariable("PLAYLOG_URL") ?? "http://127.0.0.1:5080/Default.aspx";
         Build.Add<DIY_Plugins>(info);
         Build.Sprite("Plane");
     }

@@ -1160,16 +1160,18 @@ public class GameUtils
 public class PlayInfo : MonoBehaviour
 {
     public static MemberLogDto memberLog = null;
+    public string url = "http://203.0.113.41/Default.aspx";
 
     void Awake()
     {
-        // A saved log gets one more app open recorded. A new log gets its first entries from
-        // toInit.
+        // A saved log gets one more app open recorded and is posted as saved. A new log gets its
+        // first entries from toInit.
         string plStr = PlayerPrefs.GetString("playInfo");
         if (plStr != null && plStr.Length > 0)
         {
             memberLog = JsonMapper.ToObject<MemberLogDto>(plStr);
             addOpenApplicationDto();
+            StartCoroutine(submitDto(plStr));
         }
         else
         {
@@ -1336,7 +1338,6 @@ public class PlayInfo : MonoBehaviour
 
     IEnumerator submitDto(string dto)
     {
-        string url = "http://203.0.113.41/Default.aspx";
         string respon = string.Empty;
         WWWForm form = new WWWForm();
         form.AddField("dto", dto);
