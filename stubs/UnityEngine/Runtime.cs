@@ -135,7 +135,16 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
-        public static string deviceUniqueIdentifier { get { return "standin-" + Environment.MachineName.GetHashCode().ToString("x8"); } }
+        // Stable for a machine across runs (string.GetHashCode is not).
+        public static string deviceUniqueIdentifier
+        {
+            get
+            {
+                uint hash = 2166136261;
+                foreach (char c in Environment.MachineName) hash = (hash ^ c) * 16777619;
+                return "standin-" + hash.ToString("x8");
+            }
+        }
     }
 
     public class YieldInstruction { }
