@@ -201,7 +201,15 @@ public class MenuTests : IDisposable
         Me.tutorialState = false;
         game.Do("tap setupBtn", "wait 0.2");
         Assert.False(Active("bg2"));
+        // On Android, turning notifications off cancels those pending with the activity.
+        System.IO.TextWriter stdout = Console.Out;
+        System.IO.StringWriter android = new System.IO.StringWriter();
+        Console.SetOut(android);
+        Application.platform = RuntimePlatform.Android;
         game.Do("tap musicBtn", "tap soundBtn", "tap informBtn", "tap tutorialBtn", "wait 0.6");
+        Application.platform = RuntimePlatform.LinuxPlayer;
+        Console.SetOut(stdout);
+        Assert.Contains("CancelNotification()", android.ToString());
         Assert.Equal((false, false, false, true), (Me.musicState, Me.soundState, Me.informState, Me.tutorialState));
         Assert.False(Active("backgroundMusic"));
         Assert.Equal(0, Get("buttonClickSound").audio.volume);
