@@ -1,0 +1,330 @@
+// Scene 3, the battle: the tutorial, firing and betting, the weapons, the pause and exit dialogs,
+// low gold and the ads, driven with the player's commands.
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using LitJson;
+using UnityEngine;
+using Xunit;
+
+public class BattleTests : IDisposable
+{
+    readonly Game game = new Game();
+    readonly TextWriter console = Console.Out;
+    readonly StringWriter output = new StringWriter();
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        game.Dispose();
+    }
+
+    // Starts the game, sets up the profile and enters the battle of level 1.
+    void Battle(bool tutorial = false, int gold = 500)
+    {
+        game.Start();
+        GameInfo.memberInfo.tutorialState = tutorial;
+        GameInfo.memberInfo.gold = gold;
+        Engine.LoadScene(3);
+        game.Do("wait 1");
+    }
+
+    static Spider Tank { get { return Main.main.spiders[0].GetComponent<Spider>(); } }
+    static int Gold { get { return GameInfo.memberInfo.gold; } }
+
+    static MemberInfoDto Saved()
+    {
+        PlayerPrefs.Reload();
+        return JsonMapper.ToObject<MemberInfoDto>(PlayerPrefs.GetString("MemberInfoDto"));
+    }
+
+    // Clicks where the battle camera shows a world point.
+    void ClickAt(Vector3 world)
+    {
+        Vector3 s = MainGUI.battleCamera.WorldToScreenPoint(world);
+        game.Do(string.Format(CultureInfo.InvariantCulture, "click {0} {1}", s.x, s.y));
+    }
+
+    // Live insects (of one type, or any) on screen above the tank area.
+    static SingleInsect[] Insects(int type = -1)
+    {
+        return GameObject.FindGameObjectsWithTag("Insect").Select(go => go.GetComponent<SingleInsect>())
+            .Where(i => !i.bAttacked && (type < 0 || i.type == type) && Mathf.Abs(i.transform.position.x) < 130
+                && i.transform.position.z > -60 && i.transform.position.z < 90).ToArray();
+    }
+
+    // Clicks on an insect on screen; false when none is there.
+    bool ShootInsect(int type = -1)
+    {
+        SingleInsect[] insects = Insects(type);
+        if (insects.Length == 0) return false;
+        ClickAt(insects[0].transform.position);
+        return true;
+    }
+
+    // A queue of four butterflies (award 2) on locus 61, as the tutorial and the spawner make them.
+    static void Butterflies()
+    {
+        Main.main.insectsManager.InitQueue(4, 0, 61, 4, 0, 5, 20, 20000);
+    }
+
+    static bool Active(string name)
+    {
+        GameObject go = GameObject.Find(name);
+        return go != null && go.active;
+    }
+
+    [Fact]
+    public void TheFirstBattleRunsTheTutorialAndGivesBackItsGoldALaterOneSkipsIt()
+    {
+        Battle(tutorial: true);
+        Assert.Equal(0, Main.main.helpState);
+        Assert.False(Active("honorPanel"));
+        // Step 0: read, then one shot.
+        game.Do("tap helpNext", "wait 1");
+        ShootInsect();
+        game.Do("wait 3");
+        Assert.Equal(1, Main.main.helpState);
+        // Steps 1 and 2: raise the bet with weaponPlus (to 15 in step 2), then hit an insect.
+        for (int step = 1; step <= 2; step++)
+        {
+            game.Do("tap helpNext", "wait 1");
+            int taps = step == 1 ? 1 : 13;
+            for (int i = 0; i < taps; i++) game.Do("tap weaponPlus");
+            for (int i = 0; i < 10 && Main.main.helpState == step; i++)
+            {
+                ShootInsect();
+                game.Do("wait 1.5");
+            }
+            game.Do("wait 3");
+            Assert.Equal(step + 1, Main.main.helpState);
+        }
+        Assert.Equal(15, Tank.curWeaponCost);
+        // Step 3: tap the tank to switch weapons, then shoot.
+        game.Do("tap helpNext", "wait 1", "tap mainSpider");
+        Assert.Equal(1, Tank.curWeapon);
+        ShootInsect();
+        game.Do("wait 2.5");
+        Assert.Equal(4, Main.main.helpState);
+        // Step 4: hit the big insect (type 3) that came.
+        game.Do("tap helpNext", "wait 1");
+        for (int i = 0; i < 60 && Main.main.helpState == 4; i++) game.Do(ShootInsect(3) ? "wait 1.2" : "wait 0.5");
+        game.Do("wait 3");
+        Assert.Equal(5, Main.main.helpState);
+        Assert.NotEqual(500, Gold);
+        // Step 5: the end gives back the gold spent and won, and the honors come back.
+        game.Do("tap helpNext", "wait 1.5");
+        Assert.Equal(-1, Main.main.helpState);
+        Assert.Null(GameObject.Find("help(Clone)"));
+        Assert.Equal(500, Gold);
+        Assert.True(Active("honor"));
+        Assert.False(GameInfo.memberInfo.tutorialState);
+
+        // A later battle skips the tutorial.
+        Engine.LoadScene(3);
+        game.Do("wait 1");
+        Assert.Null(GameObject.Find("help(Clone)"));
+        Assert.Equal(-1, Main.main.helpState);
+        Assert.Empty(GameObject.FindGameObjectsWithTag("Insect"));
+    }
+
+    [Fact]
+    public void ATapOnTheFieldFiresAtTheBetAndATapOnTheTankAreaFiresNothing()
+    {
+        Battle();
+        ClickAt(new Vector3(0, 0, 40));
+        Assert.Equal(499, Gold);
+        GameObject shot = GameObject.FindWithTag("Weapon");
+        Assert.NotNull(shot);
+        game.Do("wait 0.2");
+        Assert.True(shot.transform.position.z > -60);
+        game.Do("wait 2");
+        Assert.Null(GameObject.FindWithTag("Weapon"));
+
+        ClickAt(new Vector3(100, 0, -90));
+        game.Do("wait 0.1");
+        Assert.Equal(499, Gold);
+        Assert.Null(GameObject.FindWithTag("Weapon"));
+    }
+
+    [Fact]
+    public void AHitInsectPaysAwardTimesBetShowsTheNumbersAndTheProfileGrows()
+    {
+        Battle();
+        Butterflies();
+        game.Do("wait 2.5", "tap mainSpider", "tap mainSpider", "tap weaponPlus", "tap weaponPlus");
+        Assert.Equal(2, Tank.curWeapon);
+        Assert.Equal(3, Tank.curWeaponCost);
+        // Shock waves at bet 3: a miss costs 3, a hit on a butterfly (award 2) pays 2 x 3 = 6.
+        int before = Gold;
+        for (int i = 0; i < 20 && Gold != before + 3; i++)
+        {
+            before = Gold;
+            if (!ShootInsect()) Butterflies();
+            game.Do("wait 2");
+        }
+        Assert.Equal(before + 3, Gold);
+        Assert.True(Active("raisingNums(Clone)"));
+        // The added-numbers panel shows rate 3 (GoldNum2) and base 2 (GoldNum4).
+        Transform panel = GameObject.Find("addNums").transform.Cast<Transform>().First(p => p.position.z == -14.5f);
+        Assert.Equal(0.3f, panel.Find("GoldNum2").renderer.material.mainTextureOffset.y, 3);
+        Assert.Equal(0.2f, panel.Find("GoldNum4").renderer.material.mainTextureOffset.y, 3);
+        // The coin counter rolls to the gold's digits, and the saved profile has the new gold.
+        game.Do("wait 3");
+        Transform counter = GameObject.Find("coinScroller").transform;
+        for (int i = 0; i < 3; i++)
+            Assert.Equal(Gold / (int)Math.Pow(10, i) % 10 / 10f, counter.Find("GoldNum" + i).renderer.material.mainTextureOffset.y, 2);
+        Assert.Equal(Gold, Saved().gold);
+    }
+
+    [Fact]
+    public void TappingTheTankCyclesTheWeaponsAndTheLaserLocksATappedInsect()
+    {
+        Battle();
+        for (int weapon = 1; weapon <= 3; weapon++)
+        {
+            game.Do("tap mainSpider");
+            Assert.Equal(weapon, Tank.curWeapon);
+            Assert.NotNull(GameObject.Find("weaponName" + weapon + "(Clone)"));
+        }
+        Assert.Single(GameObject.FindGameObjectsWithTag("ChangeTips"));
+        Assert.Equal(500, Gold);
+        Butterflies();
+        game.Do("wait 2.5");
+        SingleInsect insect = Insects()[0];
+        ClickAt(insect.transform.position);
+        Assert.Equal(insect.transform, GameObject.Find("aimer(Clone)").GetComponent<Aimer>().target);
+        Assert.Equal(insect.transform, GameObject.FindWithTag("Weapon").GetComponent<Weapon>().target);
+        game.Do("wait 0.1", "tap mainSpider", "wait 0.1");
+        Assert.Equal(0, Tank.curWeapon);
+        Assert.Null(GameObject.Find("aimer(Clone)"));
+    }
+
+    [Fact]
+    public void WeaponPlusAndMinusChangeTheBetWithinTheLevelsConsume()
+    {
+        Battle();
+        game.Do("tap weaponMinus");
+        Assert.Equal(15, Tank.curWeaponCost);
+        game.Do("tap weaponPlus");
+        Assert.Equal(1, Tank.curWeaponCost);
+        game.Do("tap weaponPlus", "tap weaponPlus");
+        Assert.Equal(3, Tank.curWeaponCost);
+        Assert.NotNull(GameObject.Find("weaponBetUp1(Clone)"));
+        // The spread shot steps by 5 up to its consume of 15, and keeps its own bet.
+        game.Do("tap mainSpider", "tap weaponPlus", "tap weaponPlus");
+        Assert.Equal(15, Tank.curWeaponCost);
+        game.Do("tap weaponPlus");
+        Assert.Equal(5, Tank.curWeaponCost);
+        ClickAt(new Vector3(0, 0, 40));
+        Assert.Equal(495, Gold);
+        Assert.Equal(5, GameObject.FindGameObjectsWithTag("Weapon").Length);
+        game.Do("wait 1", "tap mainSpider", "tap mainSpider", "tap mainSpider");
+        Assert.Equal(3, Tank.curWeaponCost);
+        // A bet above the gold falls back to the net at 1.
+        GameInfo.memberInfo.gold = 2;
+        ClickAt(new Vector3(0, 0, 40));
+        Assert.Equal(2, Gold);
+        Assert.Equal(1, Tank.curWeaponCost);
+    }
+
+    [Fact]
+    public void ThePauseDialogStopsTheFightFlipsMusicAndSoundResumesAndGoesToTheMenu()
+    {
+        Battle();
+        Console.SetOut(output);
+        game.Do("tap pause", "wait 0.5");
+        Assert.True(Active("pauseDialog(Clone)"));
+        Assert.Equal(Main.STATE.Pause, Main.main.gameState);
+        ClickAt(new Vector3(0, 0, 80));
+        Assert.Equal(500, Gold);
+        game.Do("tap music", "tap sound");
+        Assert.False(GameInfo.memberInfo.musicState);
+        Assert.False(GameInfo.memberInfo.soundState);
+        Assert.False(GameObject.Find("bg").audio.enabled);
+        game.Do("tap music");
+        Assert.True(GameInfo.memberInfo.musicState);
+        Assert.True(GameObject.Find("bg").audio.isPlaying);
+        game.Do("tap resume", "wait 0.5");
+        Assert.Null(GameObject.Find("pauseDialog(Clone)"));
+        Assert.Equal(Main.STATE.Fight, Main.main.gameState);
+        ClickAt(new Vector3(0, 0, 80));
+        Assert.Equal(499, Gold);
+
+        game.Do("wait 1", "tap pause", "wait 0.5", "tap menu", "wait 0.1");
+        Assert.Equal(1, Application.loadedLevel);
+        Assert.Equal(2, GameInfo.memberInfo.toScene);
+        game.Do("wait 6");
+        Assert.Contains("scene 2", output.ToString());
+    }
+
+    [Fact]
+    public void EscapeOpensTheExitDialogAndTheMenuKeyThePauseDialog()
+    {
+        Battle();
+        game.Do("key Escape", "wait 0.1");
+        Assert.True(Active("exitDialog(Clone)"));
+        Assert.Equal(Main.STATE.Pause, Main.main.gameState);
+        game.Do("tap no", "wait 1");
+        Assert.Null(GameObject.Find("exitDialog(Clone)"));
+        Assert.Equal(Main.STATE.Fight, Main.main.gameState);
+
+        game.Do("key Menu", "wait 0.5");
+        Assert.True(Active("pauseDialog(Clone)"));
+        game.Do("tap resume", "wait 0.5");
+
+        GameInfo.memberInfo.gold = 777;
+        game.Do("key Escape", "wait 0.1", "tap yes");
+        Assert.True(Engine.QuitRequested);
+        Assert.Equal(777, Saved().gold);
+    }
+
+    [Fact]
+    public void LowGoldShowsTheHandTheClockPaysAndNoMoneyOpensTheIAPPanel()
+    {
+        Battle(gold: 150);
+        Assert.True(Active("hand(Clone)"));
+        game.Do("wait 59");
+        Assert.Equal(150, Gold);
+        game.Do("wait 2");
+        Assert.Equal(170, Gold);
+
+        // At 0 gold a shot attempt leads to the noMoney notice, whose iap2 opens the IAP panel.
+        GameInfo.memberInfo.gold = 0;
+        ClickAt(new Vector3(0, 0, 40));
+        game.Do("wait 1");
+        Assert.True(Active("noMoney(Clone)"));
+        Assert.Equal(Main.STATE.Pause, Main.main.gameState);
+        Camera games = GameObject.Find("smallGames").camera;
+        game.Do("tap iap2", "wait 0.1");
+        Assert.Null(GameObject.Find("noMoney(Clone)"));
+        Assert.True(Active("IAPPanel"));
+        Assert.Equal(0, games.depth);
+        Assert.Same(games, Camera.main);
+        // The HUD's iap button closes it again and the fight goes on.
+        game.Do("tap iap", "wait 0.1");
+        Assert.Null(GameObject.Find("IAPPanel"));
+        Assert.Equal(-2, games.depth);
+        Assert.Equal("battleCamera", Camera.main.name);
+        Assert.Equal(Main.STATE.Fight, Main.main.gameState);
+    }
+
+    [Fact]
+    public void AnAdIsShownEveryFortySecondsAndHiddenTwentySecondsLater()
+    {
+        Console.SetOut(TextWriter.Synchronized(output));
+        Battle();
+        Stopwatch clock = Stopwatch.StartNew();
+        int shown = output.ToString().IndexOf("showUmobAds");
+        Assert.True(shown >= 0);
+        // The hide runs on a timer thread 20 s of wall-clock time after the show.
+        while (clock.Elapsed.TotalSeconds < 30 && output.ToString().IndexOf("hideUmobAds", shown) < 0) System.Threading.Thread.Sleep(200);
+        Assert.True(output.ToString().IndexOf("hideUmobAds", shown) > shown);
+        game.Do("wait 39");
+        int count = output.ToString().Split("showUmobAds").Length - 1;
+        game.Do("wait 1.1");
+        Assert.Equal(count + 1, output.ToString().Split("showUmobAds").Length - 1);
+    }
+}
