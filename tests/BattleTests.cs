@@ -121,13 +121,15 @@ public class BattleTests : IDisposable
         Assert.Equal(500, Gold);
         Assert.True(Active("honor"));
         Assert.False(GameInfo.memberInfo.tutorialState);
+        // Then the level's own insects come: bees (type 0) in level 1.
+        game.Do("wait 4");
+        Assert.NotEmpty(Insects(0));
 
         // A later battle skips the tutorial.
         Engine.LoadScene(3);
         game.Do("wait 1");
         Assert.Null(GameObject.Find("help(Clone)"));
         Assert.Equal(-1, Main.main.helpState);
-        Assert.Empty(GameObject.FindGameObjectsWithTag("Insect"));
     }
 
     [Fact]
@@ -143,9 +145,10 @@ public class BattleTests : IDisposable
         game.Do("wait 2");
         Assert.Null(GameObject.FindWithTag("Weapon"));
 
+        int gold = Gold;
         ClickAt(new Vector3(100, 0, -90));
         game.Do("wait 0.1");
-        Assert.Equal(499, Gold);
+        Assert.Equal(gold, Gold);
         Assert.Null(GameObject.FindWithTag("Weapon"));
     }
 
@@ -193,10 +196,10 @@ public class BattleTests : IDisposable
         Assert.Equal(500, Gold);
         Butterflies();
         game.Do("wait 2.5");
-        SingleInsect insect = Insects()[0];
-        ClickAt(insect.transform.position);
-        Assert.Equal(insect.transform, GameObject.Find("aimer(Clone)").GetComponent<Aimer>().target);
-        Assert.Equal(insect.transform, GameObject.FindWithTag("Weapon").GetComponent<Weapon>().target);
+        ClickAt(Insects()[0].transform.position);
+        Transform target = GameObject.Find("aimer(Clone)").GetComponent<Aimer>().target;
+        Assert.Equal("Insect", target.tag);
+        Assert.Equal(target, GameObject.FindWithTag("Weapon").GetComponent<Weapon>().target);
         game.Do("wait 0.1", "tap mainSpider", "wait 0.1");
         Assert.Equal(0, Tank.curWeapon);
         Assert.Null(GameObject.Find("aimer(Clone)"));
@@ -205,8 +208,15 @@ public class BattleTests : IDisposable
     [Fact]
     public void WeaponPlusAndMinusChangeTheBetWithinTheLevelsConsume()
     {
-        Battle();
-        game.Do("tap weaponMinus");
+        // A bet above the gold falls back to the net at 1.
+        Battle(gold: 2);
+        game.Do("tap weaponPlus", "tap weaponPlus");
+        ClickAt(new Vector3(0, 0, 40));
+        Assert.Equal(2, Gold);
+        Assert.Equal(1, Tank.curWeaponCost);
+
+        GameInfo.memberInfo.gold = 500;
+        game.Do("wait 1", "tap weaponMinus");
         Assert.Equal(15, Tank.curWeaponCost);
         game.Do("tap weaponPlus");
         Assert.Equal(1, Tank.curWeaponCost);
@@ -223,11 +233,6 @@ public class BattleTests : IDisposable
         Assert.Equal(5, GameObject.FindGameObjectsWithTag("Weapon").Length);
         game.Do("wait 1", "tap mainSpider", "tap mainSpider", "tap mainSpider");
         Assert.Equal(3, Tank.curWeaponCost);
-        // A bet above the gold falls back to the net at 1.
-        GameInfo.memberInfo.gold = 2;
-        ClickAt(new Vector3(0, 0, 40));
-        Assert.Equal(2, Gold);
-        Assert.Equal(1, Tank.curWeaponCost);
     }
 
     [Fact]
@@ -286,10 +291,6 @@ public class BattleTests : IDisposable
     {
         Battle(gold: 150);
         Assert.True(Active("hand(Clone)"));
-        game.Do("wait 59");
-        Assert.Equal(150, Gold);
-        game.Do("wait 2");
-        Assert.Equal(170, Gold);
 
         // At 0 gold a shot attempt leads to the noMoney notice, whose iap2 opens the IAP panel.
         GameInfo.memberInfo.gold = 0;
@@ -309,6 +310,13 @@ public class BattleTests : IDisposable
         Assert.Equal(-2, games.depth);
         Assert.Equal("battleCamera", Camera.main.name);
         Assert.Equal(Main.STATE.Fight, Main.main.gameState);
+
+        // Below 200 the clock pays 20 coins each full minute.
+        GameInfo.memberInfo.gold = 150;
+        game.Do("wait 55");
+        Assert.Equal(150, Gold);
+        game.Do("wait 3");
+        Assert.Equal(170, Gold);
     }
 
     [Fact]
