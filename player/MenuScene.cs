@@ -10,7 +10,6 @@ static class MenuScene
     public static void Register()
     {
         Engine.RegisterScene(2, Menu);
-        Engine.RegisterPrefab("Prefabs/inGameTipsP", InGameTipsP);
     }
 
     static void Menu()
@@ -294,18 +293,6 @@ static class MenuScene
         setup.buyClickSound = buy;
         Button("setupClose", panel, 0, -220, menu, "BringInHeaderPanel");
         menu.setupPlaneController = setup;
-    }
-
-    // The purchase tip, shown by GUIFunctions when bought gold passes a tip's threshold: it lies
-    // flat by the dialogs, seen from above by the battleTmpCamera it makes.
-    static GameObject InGameTipsP()
-    {
-        Vector3 at = Prefabs.DialogPlace;
-        GameObject root = Build.Obj("inGameTipsP", null, at.x, at.y + 2, at.z + 100);
-        root.transform.localScale = Vector3.zero;
-        Build.Add<InGameTips>(root);
-        Build.Sprite("inGameTips", root.transform).transform.localScale = new Vector3(40, 1, 20);
-        return root;
     }
 
     static Transform Panel(string name, UIPanelManager manager)
