@@ -88,7 +88,7 @@ namespace UnityEngine
             }
         }
 
-        static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values, new JsonSerializerOptions { WriteIndented = true })); }
+        static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values, new JsonSerializerOptions { WriteIndented = true, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping })); }
 
         public static string GetString(string key) { return Values.TryGetValue(key, out string v) ? v : ""; }
         public static void SetString(string key, string value) { Values[key] = value; Save(); }
@@ -135,7 +135,16 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
-        public static string deviceUniqueIdentifier { get { return "standin-" + Environment.MachineName.GetHashCode().ToString("x8"); } }
+        // Stable for a machine across runs (string.GetHashCode is not).
+        public static string deviceUniqueIdentifier
+        {
+            get
+            {
+                uint hash = 2166136261;
+                foreach (char c in Environment.MachineName) hash = (hash ^ c) * 16777619;
+                return "standin-" + hash.ToString("x8");
+            }
+        }
     }
 
     public class YieldInstruction { }
