@@ -76,7 +76,7 @@ static class BattlePrefabs
         Prefab("leaderLight", () => Script<LeaderLight>(Build.Sprite("leaderLight")));
         Prefab("lineHalo", () => Tagged(Script<LineHalo>(Build.Sprite("lineHalo")), "LineHalo"));
         Prefab("lineLazer", () => Tagged(Children(Script<LineLazer>(Build.Obj("lineLazer")), "lineLazerS"), "LineLazer"));
-        foreach (string s in new[] { "goldPoiltTips", "boxBugDouble", "boxBugSmall", "boxBugBig" })
+        foreach (string s in new[] { "goldPoiltTips", "boxBugDouble", "boxBugSmall", "boxBugBig", "yanhua" })
         {
             string name = s;
             Prefab(name, () => Script<FadeDestroy>(Build.Sprite(name, null, 0, 50, 0)));

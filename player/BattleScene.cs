@@ -131,6 +131,8 @@ static class BattleScene
         ai.time = 4;
         ai.play = EzButton("play", roulette.transform, 100, -80, ai, "PlayGame");
         ai.stop = EzButton("stop", roulette.transform, 100, -80, ai, "StopGame");
+        ai.play.Hide(true);
+        ai.stop.Hide(true);
         ai.jichufenzhi = Text("jichufenzhi", roulette.transform, "0");
         ai.kedu0 = Text("kedu0", ai.rotate.transform, "");
         ai.kedu1 = Text("kedu1", ai.rotate.transform, "");
@@ -147,14 +149,14 @@ static class BattleScene
         tpm.jiangli = jiangli;
         jc.smallGameManager = tpm.uiManager;
         jc.overManager = tpm.overManager;
-        jc.yanhua = Build.Inactive(Build.Sprite("yanhua", jiangli.transform));
+        jc.yanhua = (GameObject)Resources.Load("Prefabs/yanhua");
         jc.gongxihuode = Build.Sprite("gongxihuode", jiangli.transform, 0, 300, -2);
         jc.jichufenzhi = Text("jichufenzhi", jiangli.transform, "0");
         GameObject yanhuaShow = Build.Inactive(Build.Obj("YanhuaShowPanel", over.transform));
         YanhuaShowControll show = Build.Add<YanhuaShowControll>(yanhuaShow);
         tpm.yanhuaShowControll = yanhuaShow;
         show.overManager = tpm.overManager;
-        show.yanhua = Build.Inactive(Build.Sprite("yanhua", yanhuaShow.transform));
+        show.yanhua = jc.yanhua;
     }
 
     static UIButton EzButton(string name, Transform parent, float x, float y, MonoBehaviour script, string method)
