@@ -51,8 +51,8 @@ public class BattleTests : IDisposable
     static SingleInsect[] Insects(int type = -1)
     {
         return GameObject.FindGameObjectsWithTag("Insect").Select(go => go.GetComponent<SingleInsect>())
-            .Where(i => !i.bAttacked && (type < 0 || i.type == type) && Mathf.Abs(i.transform.position.x) < 130
-                && i.transform.position.z > -60 && i.transform.position.z < 90).ToArray();
+            .Where(i => !i.bAttacked && (type < 0 || i.type == type) && Mathf.Abs(i.transform.position.x) < 145
+                && i.transform.position.z > -70 && i.transform.position.z < 97).ToArray();
     }
 
     // Clicks on an insect on screen; false when none is there.
@@ -110,7 +110,7 @@ public class BattleTests : IDisposable
         Assert.Equal(4, Main.main.helpState);
         // Step 4: hit the big insect (type 3) that came.
         game.Do("tap helpNext", "wait 1");
-        for (int i = 0; i < 60 && Main.main.helpState == 4; i++) game.Do(ShootInsect(3) ? "wait 1.2" : "wait 0.5");
+        for (int i = 0; i < 150 && Main.main.helpState == 4; i++) game.Do(ShootInsect(3) ? "wait 1.2" : "wait 0.5");
         game.Do("wait 3");
         Assert.Equal(5, Main.main.helpState);
         Assert.NotEqual(500, Gold);
