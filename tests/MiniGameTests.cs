@@ -215,9 +215,10 @@ public class MiniGameTests : IDisposable
     public void OnLevel5AHitInsectOfAward2CanStartAChainLightningThatLinksAndHitsItsKind()
     {
         Battle(5);
-        for (int i = 0; i < 6; i++) Main.main.insectsManager.InitInsect(0, 0, 18, -0.4f, false);
-        game.Do("wait 3");
-        SingleInsect first = Insects(0)[0];
+        for (int i = 0; i < 10; i++) Main.main.insectsManager.InitInsect(0, 0, 18, -0.4f, false);
+        Func<SingleInsect[]> near = () => Insects(0).Where(i => Mathf.Abs(i.transform.position.x) < 100 && Mathf.Abs(i.transform.position.z) < 60).ToArray();
+        for (int i = 0; i < 40 && near().Length < 5; i++) game.Do("wait 0.25");
+        SingleInsect first = near()[0];
         UnityEngine.Random.seed = 14;   // the 5 % draw of a chain
         Main.main.goldManager.Kill(1, first);
         Assert.True(first.bLined);
@@ -225,12 +226,13 @@ public class MiniGameTests : IDisposable
         Assert.NotNull(GameObject.FindWithTag("LineHalo"));
         game.Do("wait 1");
         Assert.NotNull(GameObject.FindWithTag("LineLazer"));
+        SingleInsect[] linked = Insects(0).Where(i => i.bLined).ToArray();
+        Assert.True(linked.Length >= 2);
         int gold = Gold;
         game.Do("wait 8");
-        SingleInsect[] linked = GameObject.FindGameObjectsWithTag("Insect").Select(g => g.GetComponent<SingleInsect>()).Where(i => i.bLined).ToArray();
         Assert.Empty(GameObject.FindGameObjectsWithTag("LineHalo"));
         Assert.Empty(GameObject.FindGameObjectsWithTag("LineLazer"));
-        Assert.True(Gold > gold);
+        Assert.True(Gold - gold >= 2 * linked.Length);
         Assert.Equal(0, LineHalo.tryingConnected);
     }
 }
