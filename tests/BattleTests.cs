@@ -25,6 +25,7 @@ public class BattleTests : IDisposable
     void Battle(bool tutorial = false, int gold = 500)
     {
         game.Start();
+        UnityEngine.Random.seed = 1;
         GameInfo.memberInfo.tutorialState = tutorial;
         GameInfo.memberInfo.gold = gold;
         Engine.LoadScene(3);
@@ -47,12 +48,16 @@ public class BattleTests : IDisposable
         game.Do(string.Format(CultureInfo.InvariantCulture, "click {0} {1}", s.x, s.y));
     }
 
-    // Live insects (of one type, or any) on screen above the tank area.
+    // Live insects (of one type, or any) on screen above the tank area, off the HUD's top corners.
     static SingleInsect[] Insects(int type = -1)
     {
         return GameObject.FindGameObjectsWithTag("Insect").Select(go => go.GetComponent<SingleInsect>())
-            .Where(i => !i.bAttacked && (type < 0 || i.type == type) && Mathf.Abs(i.transform.position.x) < 145
-                && i.transform.position.z > -70 && i.transform.position.z < 97).ToArray();
+            .Where(i => !i.bAttacked && (type < 0 || i.type == type) && OnField(i.transform.position)).ToArray();
+    }
+
+    static bool OnField(Vector3 p)
+    {
+        return Mathf.Abs(p.x) < 145 && p.z > -70 && p.z < 97 && (Mathf.Abs(p.x) < 112 || p.z < 70);
     }
 
     // Clicks on an insect on screen; false when none is there.
@@ -170,6 +175,7 @@ public class BattleTests : IDisposable
         }
         Assert.Equal(before + 3, Gold);
         Assert.True(Active("raisingNums(Clone)"));
+        game.Do("wait 1.2");
         // The added-numbers panel shows rate 3 (GoldNum2) and base 2 (GoldNum4).
         Transform panel = GameObject.Find("addNums").transform.Cast<Transform>().First(p => p.position.z == -14.5f);
         Assert.Equal(0.3f, panel.Find("GoldNum2").renderer.material.mainTextureOffset.y, 3);
