@@ -65,8 +65,7 @@ static class BattlePrefabs
         // Tasks.
         Prefab("taskPanel", () => Children(Script<TaskPanel>(Build.Obj("taskPanel", null, 0, 40, 120)),
             "taskInsectNum0", "taskInsectNum1", "taskInsectNum2", "taskInsectNum3", "taskInsectNum4", "taskInsectAnim"));
-        Prefab("taskShow", () => Children(Script<TaskShow>(Build.Obj("taskShow", null, -120, 30, 60)),
-            "taskInectIcon", "taskTime0", "taskTime1", "taskComplete", "time", "taskNum0", "taskNum1", "taskNum2", "taskNum3"));
+        Prefab("taskShow", TaskShow);
 
         // Gold box, freezes, chains.
         Prefab("GoldBoxTips", () => Children(Script<GoldBoxTips>(Build.Obj("GoldBoxTips")), "jbp"));
@@ -201,6 +200,15 @@ static class BattlePrefabs
         GameObject root = Script<HelpManager>(Build.Obj("help", null, 0, 0, 160));
         for (int i = 0; i < 6; i++) Flat(Build.Sprite("helpText" + i, root.transform, 0, 45, 40), 220, 50);
         Button("helpNext", root.transform, 110, 46, 20, 30, 16);
+        return root;
+    }
+
+    // The task's show; its win mark stays hidden until the task is done.
+    static GameObject TaskShow()
+    {
+        GameObject root = Children(Script<TaskShow>(Build.Obj("taskShow", null, -120, 30, 60)),
+            "taskInectIcon", "taskTime0", "taskTime1", "taskComplete", "time", "taskNum0", "taskNum1", "taskNum2", "taskNum3");
+        root.transform.Find("taskComplete").renderer.enabled = false;
         return root;
     }
 
