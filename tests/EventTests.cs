@@ -76,6 +76,7 @@ public class EventTests : IDisposable
         Assert.Equal("ch_1", Tex("honor"));
         WinPast(1000);
         Assert.Equal("hd_1", Find("ch2").renderer.material.mainTexture.name);
+        GameInfo.memberInfo.gold = 990;   // spent during the show
         game.Do("wait 7.5");
         // The first honor is recorded, the panel shows the second, the upgrade tip shows once.
         Assert.Null(Find("getHonor(Clone)"));
@@ -93,6 +94,7 @@ public class EventTests : IDisposable
 
         // At 2000 the second honor, then the buy-a-level tip; at 5000 the third, with no tip.
         WinPast(2000);
+        GameInfo.memberInfo.gold = 1990;
         game.Do("wait 7.5");
         Assert.Equal("buylevelTip", Tex("inGameTips"));
         Assert.False(GameInfo.memberInfo.buyLevelState);
