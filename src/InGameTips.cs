@@ -7,12 +7,11 @@ public class InGameTips : MonoBehaviour {
 		tmpCamera = (GameObject)Instantiate(Resources.Load("Prefabs/battleTmpCamera"));
 		tmpCamera2 = tmpCamera.camera;
 		// The upgrade tip comes first; each tip is shown once, because its state flag is cleared.
-		// A won 1000 or 2000 honor counts as that gold, which may be spent during the honor's show.
-		if ((GameInfo.memberInfo.gold>=1000||GameInfo.memberInfo.prizes[0].have)&&GameInfo.memberInfo.upgradeState){
+		if (GameInfo.memberInfo.gold>=1000&&GameInfo.memberInfo.upgradeState){
 			GameInfo.memberInfo.upgradeState = false;
 			transform.Find("inGameTips").renderer.material.mainTexture = (Texture2D)Resources.Load("Tips/upgradeTip");
 		}
-		else if ((GameInfo.memberInfo.gold>=2000||GameInfo.memberInfo.prizes[1].have)&&GameInfo.memberInfo.buyLevelState){
+		else if (GameInfo.memberInfo.gold>=2000&&GameInfo.memberInfo.buyLevelState){
 			GameInfo.memberInfo.buyLevelState = false;
 			transform.Find("inGameTips").renderer.material.mainTexture = (Texture2D)Resources.Load("Tips/buylevelTip");
 		}

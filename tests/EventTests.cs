@@ -15,11 +15,8 @@ public class EventTests : IDisposable
     // Starts the game (with a seed for Random) and enters the battle of a level, past the tutorial.
     void Battle(int level = 1, int gold = 500, int seed = 1)
     {
-        if (game.Player == null)
-        {
-            UnityEngine.Random.seed = seed;
-            game.Start();
-        }
+        if (game.Player == null) game.Start();
+        UnityEngine.Random.seed = seed;
         GameInfo.memberInfo.selectScene = level - 1;
         GameInfo.memberInfo.tutorialState = false;
         GameInfo.memberInfo.gold = gold;
@@ -76,7 +73,6 @@ public class EventTests : IDisposable
         Assert.Equal("ch_1", Tex("honor"));
         WinPast(1000);
         Assert.Equal("hd_1", Find("ch2").renderer.material.mainTexture.name);
-        GameInfo.memberInfo.gold = 990;   // spent during the show
         game.Do("wait 7.5");
         // The first honor is recorded, the panel shows the second, the upgrade tip shows once.
         Assert.Null(Find("getHonor(Clone)"));
@@ -94,7 +90,6 @@ public class EventTests : IDisposable
 
         // At 2000 the second honor, then the buy-a-level tip; at 5000 the third, with no tip.
         WinPast(2000);
-        GameInfo.memberInfo.gold = 1990;
         game.Do("wait 7.5");
         Assert.Equal("buylevelTip", Tex("inGameTips"));
         Assert.False(GameInfo.memberInfo.buyLevelState);
