@@ -35,7 +35,6 @@ namespace UnityEngine
         Material shared = new Material();
         public bool enabled { get; set; } = true;
         public Material material { get { return shared; } set { shared = value; } }
-        public Material sharedMaterial { get { return shared; } set { shared = value; } }
     }
 
     public sealed class GUIText : Behaviour
@@ -64,7 +63,6 @@ namespace UnityEngine
     {
         public float depth { get; set; }
         public float orthographicSize = 100f;
-        public bool orthographic = true;
 
         public static Camera main
         {
@@ -124,7 +122,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; } = true;
 
         internal virtual Vector3 Center { get { return Vector3.zero; } }
         internal virtual Vector3 Size { get { return Vector3.one; } }
@@ -206,6 +203,5 @@ namespace UnityEngine
             }
             return any;
         }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity); }
     }
 }

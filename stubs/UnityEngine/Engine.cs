@@ -231,15 +231,6 @@ namespace UnityEngine
                         if (c is MonoBehaviour mb) mb.CallMessage("OnApplicationQuit", null, false);
         }
 
-        // Sends OnApplicationPause, as the player does when the app goes to the background or back.
-        public static void Pause()
-        {
-            foreach (GameObject go in objects.ToArray())
-                if (!go.destroyed && go.active)
-                    foreach (Component c in go.components.ToArray())
-                        if (c is MonoBehaviour mb) mb.CallMessage("OnApplicationPause", true, true);
-        }
-
         // ------------------------------------------------------------------ destroy
         internal static void Destroy(Object obj)
         {

@@ -33,7 +33,6 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseNow && !mouseBefore; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && !mouseNow && mouseBefore; }
         public static bool GetKey(KeyCode key) { return keysNow.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return keysNow.Contains(key) && !keysBefore.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return !keysNow.Contains(key) && keysBefore.Contains(key); }
 
         internal static void EndFrame()
@@ -130,7 +129,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogError(object message) { Console.WriteLine(message); }
     }
 
     public static class SystemInfo

@@ -15,7 +15,6 @@ namespace UnityEngine
         public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
         public Vector3 localScale { get { return localScl; } set { localScl = value; } }
         public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
-        public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
 
         public Vector3 position
         {
@@ -70,7 +69,6 @@ namespace UnityEngine
         }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
         public Vector3 InverseTransformPoint(Vector3 p)
         {
@@ -113,6 +111,5 @@ namespace UnityEngine
             Vector3 dir = worldPosition - position;
             if (dir.sqrMagnitude > 0) rotation = Quaternion.LookRotation(dir, Vector3.up);
         }
-        public void LookAt(Transform target) { LookAt(target.position); }
     }
 }
