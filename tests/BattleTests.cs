@@ -2,10 +2,8 @@
 // low gold and the ads, driven with the player's commands.
 using System;
 using System.Diagnostics;
-using System.Globalization;
 using System.IO;
 using System.Linq;
-using LitJson;
 using UnityEngine;
 using Xunit;
 
@@ -35,19 +33,6 @@ public class BattleTests : IDisposable
     static Spider Tank { get { return Main.main.spiders[0].GetComponent<Spider>(); } }
     static int Gold { get { return GameInfo.memberInfo.gold; } }
 
-    static MemberInfoDto Saved()
-    {
-        PlayerPrefs.Reload();
-        return JsonMapper.ToObject<MemberInfoDto>(PlayerPrefs.GetString("MemberInfoDto"));
-    }
-
-    // Clicks where the battle camera shows a world point.
-    void ClickAt(Vector3 world)
-    {
-        Vector3 s = MainGUI.battleCamera.WorldToScreenPoint(world);
-        game.Do(string.Format(CultureInfo.InvariantCulture, "click {0} {1}", s.x, s.y));
-    }
-
     // Live insects (of one type, or any) on screen above the tank area, off the HUD's top corners.
     static SingleInsect[] Insects(int type = -1)
     {
@@ -65,7 +50,7 @@ public class BattleTests : IDisposable
     {
         SingleInsect[] insects = Insects(type);
         if (insects.Length == 0) return false;
-        ClickAt(insects[0].transform.position);
+        game.ClickAt(insects[0].transform.position);
         return true;
     }
 
@@ -141,7 +126,7 @@ public class BattleTests : IDisposable
     public void ATapOnTheFieldFiresAtTheBetAndATapOnTheTankAreaFiresNothing()
     {
         Battle();
-        ClickAt(new Vector3(0, 0, 40));
+        game.ClickAt(new Vector3(0, 0, 40));
         Assert.Equal(499, Gold);
         GameObject shot = GameObject.FindWithTag("Weapon");
         Assert.NotNull(shot);
@@ -151,7 +136,7 @@ public class BattleTests : IDisposable
         Assert.Null(GameObject.FindWithTag("Weapon"));
 
         int gold = Gold;
-        ClickAt(new Vector3(100, 0, -90));
+        game.ClickAt(new Vector3(100, 0, -90));
         game.Do("wait 0.1");
         Assert.Equal(gold, Gold);
         Assert.Null(GameObject.FindWithTag("Weapon"));
@@ -185,7 +170,7 @@ public class BattleTests : IDisposable
         Transform counter = GameObject.Find("coinScroller").transform;
         for (int i = 0; i < 3; i++)
             Assert.Equal(Gold / (int)Math.Pow(10, i) % 10 / 10f, counter.Find("GoldNum" + i).renderer.material.mainTextureOffset.y, 2);
-        Assert.Equal(Gold, Saved().gold);
+        Assert.Equal(Gold, Game.Saved().gold);
     }
 
     [Fact]
@@ -202,7 +187,7 @@ public class BattleTests : IDisposable
         Assert.Equal(500, Gold);
         Butterflies();
         game.Do("wait 2.5");
-        ClickAt(Insects()[0].transform.position);
+        game.ClickAt(Insects()[0].transform.position);
         Transform target = GameObject.Find("aimer(Clone)").GetComponent<Aimer>().target;
         Assert.Equal("Insect", target.tag);
         Assert.Equal(target, GameObject.FindWithTag("Weapon").GetComponent<Weapon>().target);
@@ -217,7 +202,7 @@ public class BattleTests : IDisposable
         // A bet above the gold falls back to the net at 1.
         Battle(gold: 2);
         game.Do("tap weaponPlus", "tap weaponPlus");
-        ClickAt(new Vector3(0, 0, 40));
+        game.ClickAt(new Vector3(0, 0, 40));
         Assert.Equal(2, Gold);
         Assert.Equal(1, Tank.curWeaponCost);
 
@@ -234,7 +219,7 @@ public class BattleTests : IDisposable
         Assert.Equal(15, Tank.curWeaponCost);
         game.Do("tap weaponPlus");
         Assert.Equal(5, Tank.curWeaponCost);
-        ClickAt(new Vector3(0, 0, 40));
+        game.ClickAt(new Vector3(0, 0, 40));
         Assert.Equal(495, Gold);
         Assert.Equal(5, GameObject.FindGameObjectsWithTag("Weapon").Length);
         game.Do("wait 1", "tap mainSpider", "tap mainSpider", "tap mainSpider");
@@ -249,7 +234,7 @@ public class BattleTests : IDisposable
         game.Do("tap pause", "wait 0.5");
         Assert.True(Active("pauseDialog(Clone)"));
         Assert.Equal(Main.STATE.Pause, Main.main.gameState);
-        ClickAt(new Vector3(0, 0, 80));
+        game.ClickAt(new Vector3(0, 0, 80));
         Assert.Equal(500, Gold);
         game.Do("tap music", "tap sound");
         Assert.False(GameInfo.memberInfo.musicState);
@@ -261,7 +246,7 @@ public class BattleTests : IDisposable
         game.Do("tap resume", "wait 0.5");
         Assert.Null(GameObject.Find("pauseDialog(Clone)"));
         Assert.Equal(Main.STATE.Fight, Main.main.gameState);
-        ClickAt(new Vector3(0, 0, 80));
+        game.ClickAt(new Vector3(0, 0, 80));
         Assert.Equal(499, Gold);
 
         game.Do("wait 1", "tap pause", "wait 0.5", "tap menu", "wait 0.1");
@@ -289,7 +274,7 @@ public class BattleTests : IDisposable
         GameInfo.memberInfo.gold = 777;
         game.Do("key Escape", "wait 0.1", "tap yes");
         Assert.True(Engine.QuitRequested);
-        Assert.Equal(777, Saved().gold);
+        Assert.Equal(777, Game.Saved().gold);
     }
 
     [Fact]
@@ -300,7 +285,7 @@ public class BattleTests : IDisposable
 
         // At 0 gold a shot attempt leads to the noMoney notice, whose iap2 opens the IAP panel.
         GameInfo.memberInfo.gold = 0;
-        ClickAt(new Vector3(0, 0, 40));
+        game.ClickAt(new Vector3(0, 0, 40));
         game.Do("wait 1");
         Assert.True(Active("noMoney(Clone)"));
         Assert.Equal(Main.STATE.Pause, Main.main.gameState);

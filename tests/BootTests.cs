@@ -10,17 +10,11 @@ public class BootTests : IDisposable
     readonly Game game = new Game();
     public void Dispose() { game.Dispose(); }
 
-    MemberInfoDto Saved()
-    {
-        PlayerPrefs.Reload();
-        return JsonMapper.ToObject<MemberInfoDto>(PlayerPrefs.GetString("MemberInfoDto"));
-    }
-
     [Fact]
     public void FirstStartCreatesAndSavesTheProfileThenLoadsTheMenu()
     {
         game.Start();
-        MemberInfoDto saved = Saved();
+        MemberInfoDto saved = Game.Saved();
         Assert.Equal(500, saved.gold);
         Assert.Equal(new[] { true, false, false, false, false }, saved.scenes.ConvertAll(s => s.have).ToArray());
         Assert.All(saved.weapons, w => Assert.Equal(1, w.level));
@@ -35,7 +29,7 @@ public class BootTests : IDisposable
     public void ASecondStartLoadsTheSavedProfileAndAppliesTheOfflineRefill()
     {
         game.Start();
-        MemberInfoDto saved = Saved();
+        MemberInfoDto saved = Game.Saved();
         saved.gold = 1234;
         PlayerPrefs.SetString("MemberInfoDto", JsonMapper.ToJson(saved));
         game.Start();
@@ -56,9 +50,9 @@ public class BootTests : IDisposable
         game.Start();
         GameInfo.memberInfo.gold = 777;
         game.Do("wait 3");
-        Assert.Equal(777, Saved().gold);
+        Assert.Equal(777, Game.Saved().gold);
         GameInfo.memberInfo.gold = 778;
         game.Do("quit");
-        Assert.Equal(778, Saved().gold);
+        Assert.Equal(778, Game.Saved().gold);
     }
 }

@@ -1,9 +1,7 @@
 // Scene 3, the battle's events: honors and in-game tips, the super weapon, tasks, and level 3's
 // side spiders, driven with the player's commands.
 using System;
-using System.Globalization;
 using System.Linq;
-using LitJson;
 using UnityEngine;
 using Xunit;
 
@@ -28,19 +26,6 @@ public class EventTests : IDisposable
     static GameObject Find(string name) { return GameObject.Find(name); }
     static string Tex(string name) { return Find(name).renderer.material.mainTexture.name; }
 
-    static MemberInfoDto Saved()
-    {
-        PlayerPrefs.Reload();
-        return JsonMapper.ToObject<MemberInfoDto>(PlayerPrefs.GetString("MemberInfoDto"));
-    }
-
-    // Clicks where the battle camera shows a world point.
-    void ClickAt(Vector3 world)
-    {
-        Vector3 s = MainGUI.battleCamera.WorldToScreenPoint(world);
-        game.Do(string.Format(CultureInfo.InvariantCulture, "click {0} {1}", s.x, s.y));
-    }
-
     // Shoots at insects on screen (of one kind, or any; away from the HUD's buttons) until done.
     void ShootUntil(Func<bool> done, int type = -1, int profession = 0)
     {
@@ -49,7 +34,7 @@ public class EventTests : IDisposable
             SingleInsect insect = GameObject.FindGameObjectsWithTag("Insect").Select(go => go.GetComponent<SingleInsect>())
                 .FirstOrDefault(s => !s.bAttacked && (type < 0 || s.type == type && s.profession == profession)
                     && Mathf.Abs(s.transform.position.x) < 130 && s.transform.position.z > -60 && s.transform.position.z < 70);
-            if (insect != null) ClickAt(insect.transform.position);
+            if (insect != null) game.ClickAt(insect.transform.position);
             game.Do("wait 0.5");
         }
         Assert.True(done());
@@ -82,7 +67,7 @@ public class EventTests : IDisposable
         Assert.False(GameInfo.memberInfo.upgradeState);
         game.Do("wait 3");
         Assert.Null(Find("inGameTipsP(Clone)"));
-        Assert.True(Saved().prizes[0].have);
+        Assert.True(Game.Saved().prizes[0].have);
         game.Do("tap honor", "wait 0.5");
         Assert.Equal("cj2", Tex("honorTips"));
         game.Do("wait 3");
@@ -150,7 +135,7 @@ public class EventTests : IDisposable
             // After the banner's intro a tap launches the super weapon and fires no normal shot.
             game.Do("wait 3.5");
             gold = Gold;
-            ClickAt(new Vector3(40, 0, 20));
+            game.ClickAt(new Vector3(40, 0, 20));
             Assert.Equal(gold, Gold);
             Assert.Null(GameObject.FindWithTag("Weapon"));
             Assert.Equal(0, Main.main.goldManager.superWeaponPower);
@@ -170,7 +155,7 @@ public class EventTests : IDisposable
             Assert.Null(Find("superWords(Clone)"));
             Assert.Equal("nengliang000", Tex("energyBar"));
             gold = Gold;
-            ClickAt(new Vector3(0, 0, 40));
+            game.ClickAt(new Vector3(0, 0, 40));
             Assert.Equal(gold - 1, Gold);
             game.Do("wait 2");
         }
@@ -239,24 +224,24 @@ public class EventTests : IDisposable
         Assert.NotNull(Find("fall(Clone)"));
         Assert.Equal(0.5f, left.renderer.material.color.a);
         // A field tap fires the main spider only.
-        ClickAt(new Vector3(0, 0, 40));
+        game.ClickAt(new Vector3(0, 0, 40));
         Assert.Equal(499, Gold);
         game.Do("wait 0.5");
         // A tap on the left spider wakes it (no shot); then a field tap fires both.
-        ClickAt(left.position);
+        game.ClickAt(left.position);
         Assert.Equal(499, Gold);
         Assert.Equal(1f, left.renderer.material.color.a);
         Assert.Equal(1f, Main.main.platforms[0].renderer.material.color.a);
         Assert.Equal(0.5f, right.renderer.material.color.a);
         game.Do("wait 0.5");
-        ClickAt(new Vector3(0, 0, 40));
+        game.ClickAt(new Vector3(0, 0, 40));
         Assert.Equal(497, Gold);
         Assert.Contains(GameObject.FindGameObjectsWithTag("Weapon"), w => w.transform.position.x < -100);
         game.Do("wait 0.5");
-        ClickAt(left.position);
+        game.ClickAt(left.position);
         Assert.Equal(0.5f, left.renderer.material.color.a);
         game.Do("wait 0.5");
-        ClickAt(new Vector3(0, 0, 40));
+        game.ClickAt(new Vector3(0, 0, 40));
         Assert.Equal(496, Gold);
 
         // Other levels have no side spiders.

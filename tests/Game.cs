@@ -1,6 +1,8 @@
 // Starts the game through the player's own builders, in a fresh folder of its own for PlayerPrefs.json.
 using System;
+using System.Globalization;
 using System.IO;
+using LitJson;
 using UnityEngine;
 using Xunit;
 
@@ -30,6 +32,20 @@ public class Game : IDisposable
     public void Do(params string[] commands)
     {
         foreach (string command in commands) Player.Execute(command);
+    }
+
+    // The profile as saved in PlayerPrefs.json.
+    public static MemberInfoDto Saved()
+    {
+        PlayerPrefs.Reload();
+        return JsonMapper.ToObject<MemberInfoDto>(PlayerPrefs.GetString("MemberInfoDto"));
+    }
+
+    // Clicks where the battle camera shows a world point.
+    public void ClickAt(Vector3 world)
+    {
+        Vector3 s = MainGUI.battleCamera.WorldToScreenPoint(world);
+        Do(string.Format(CultureInfo.InvariantCulture, "click {0} {1}", s.x, s.y));
     }
 
     public void Dispose()

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LitJson;
 using UnityEngine;
 using Xunit;
 
@@ -43,12 +42,6 @@ public class MenuTests : IDisposable
     static float Turn(float from, float to) { return ((to - from) % 360 + 540) % 360 - 180; }
 
     static int ScrollIndex(string list) { return Get(list).GetComponent<UIScrollList>().ScrollIndex; }
-
-    MemberInfoDto Saved()
-    {
-        PlayerPrefs.Reload();
-        return JsonMapper.ToObject<MemberInfoDto>(PlayerPrefs.GetString("MemberInfoDto"));
-    }
 
     [Fact]
     public void EachHeaderButtonBringsInItsPanelAndBackReturnsToTheHeader()
@@ -229,7 +222,7 @@ public class MenuTests : IDisposable
         Me.musicState = false;
         game.Do("tap setupBtn", "wait 0.2", "quit");
         Assert.Equal(1, Get("musicBtn").GetComponent<UIStateToggleBtn>().StateNum);
-        Assert.True(Saved().tutorialState);
+        Assert.True(Game.Saved().tutorialState);
     }
 
     [Fact]
@@ -355,6 +348,6 @@ public class MenuTests : IDisposable
         Me.gold = 4321;
         game.Do("key Escape", "wait 0.2", "tap yes");
         Assert.True(Engine.QuitRequested);
-        Assert.Equal(4321, Saved().gold);
+        Assert.Equal(4321, Game.Saved().gold);
     }
 }

@@ -2,7 +2,6 @@
 // the gold-box bugs (double launch, freezes) and the chain lightning of level 5, driven with the
 // player's commands.
 using System;
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -38,12 +37,6 @@ public class MiniGameTests : IDisposable
         return GameObject.Find(panel).transform.Find("jichufenzhi").GetComponent<SpriteText>().Text;
     }
 
-    void ClickAt(Vector3 world)
-    {
-        Vector3 s = MainGUI.battleCamera.WorldToScreenPoint(world);
-        game.Do(string.Format(CultureInfo.InvariantCulture, "click {0} {1}", s.x, s.y));
-    }
-
     // Live insects of a type (or any), with the visible ones first.
     static SingleInsect[] Insects(int type = -1)
     {
@@ -58,7 +51,7 @@ public class MiniGameTests : IDisposable
         for (int i = 0; i < 30 && Insects(type).Length > 0; i++)
         {
             SingleInsect insect = Insects(type)[0];
-            if (Mathf.Abs(insect.transform.position.x) < 120 && Mathf.Abs(insect.transform.position.z) < 70) ClickAt(insect.transform.position);
+            if (Mathf.Abs(insect.transform.position.x) < 120 && Mathf.Abs(insect.transform.position.z) < 70) game.ClickAt(insect.transform.position);
             game.Do("wait 0.5");
         }
         game.Do("wait 1");
@@ -68,7 +61,7 @@ public class MiniGameTests : IDisposable
     int[] Fire()
     {
         int gold = Gold;
-        for (int i = 0; i < 2 && Gold == gold; i++) ClickAt(new Vector3(0, 0, 40));
+        for (int i = 0; i < 2 && Gold == gold; i++) game.ClickAt(new Vector3(0, 0, 40));
         return new[] { gold - Gold, GameObject.FindGameObjectsWithTag("Weapon").Length };
     }
 
