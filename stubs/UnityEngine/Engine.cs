@@ -332,7 +332,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsNotSerialized || f.IsInitOnly) continue;
-                    bool unityType = f.DeclaringType.Namespace == "UnityEngine" && !typeof(MonoBehaviour).IsAssignableFrom(f.DeclaringType) ? true : false;
+                    bool unityType = f.DeclaringType.Namespace == "UnityEngine" && !typeof(MonoBehaviour).IsAssignableFrom(f.DeclaringType);
                     if (!unityType && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     if (!unityType && !Serializable(f.FieldType)) continue;
                     f.SetValue(to, CopyValue(f.GetValue(from), map));
@@ -482,21 +482,21 @@ namespace UnityEngine
         // ------------------------------------------------------------------ triggers
         static void Triggers()
         {
-            List<Collider> cols = new List<Collider>();
-            foreach (GameObject go in objects)
-                if (!go.destroyed && go.active)
-                    foreach (Component c in go.components)
-                        if (c is Collider col && col.Usable && HasTriggerReceiver(go)) cols.Add(col);
+            // Only pairs with a side that has an OnTriggerEnter receiver are checked.
             List<Collider> all = new List<Collider>();
+            HashSet<Collider> receivers = new HashSet<Collider>();
             foreach (GameObject go in objects)
                 if (!go.destroyed && go.active)
                     foreach (Component c in go.components)
-                        if (c is Collider col && col.Usable) all.Add(col);
+                        if (c is Collider col && col.Usable)
+                        {
+                            all.Add(col);
+                            if (HasTriggerReceiver(go)) receivers.Add(col);
+                        }
             Vector3[] min = new Vector3[all.Count], max = new Vector3[all.Count];
             for (int i = 0; i < all.Count; i++) all[i].Bounds(out min[i], out max[i]);
             HashSet<long> now = new HashSet<long>();
             List<(Collider, Collider)> entered = new List<(Collider, Collider)>();
-            HashSet<Collider> receivers = new HashSet<Collider>(cols);
             for (int i = 0; i < all.Count; i++)
             {
                 if (!receivers.Contains(all[i])) continue;
