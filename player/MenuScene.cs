@@ -156,7 +156,7 @@ static class MenuScene
         upgrade.layer1PanelManager = layer1;
         upgrade.layer2PanelManager = layer2;
         upgrade.weaponController = list;
-        upgrade.curMoney = Text("upgradeGold", page, 300, 200);
+        upgrade.curMoney = menu.curMoney;
         upgrade.curlevel = Text("curLevel", page, -150, 100);
         upgrade.nextlevel = Text("nextLevel", page, 150, 100);
         upgrade.needMenoy = Text("needMoney", page, 0, 0);
@@ -173,7 +173,8 @@ static class MenuScene
 
     // Home: the achievement, rank and illustration tabs over the layer-1 panels achPanel (a lock and
     // an unlock picture per prize), tujianPanel (29 illustrations with locks, and the insect book,
-    // a paged grid of info tabs) and rankPanel (the rank list, and the button for times).
+    // a paged grid of info tabs copied from three tab prefabs) and rankPanel (the rank list, and
+    // the button for times).
     static void Home(MainMenuController menu, UIPanelManager tabs, UIPanelManager layer1)
     {
         Transform panel = Panel("HomePanel", tabs);
@@ -204,7 +205,9 @@ static class MenuScene
         book.itemInfoPanels = new UIPanel[3];
         for (int i = 0; i < 3; i++)
         {
-            book.containerItems[i] = Tab("insectTab" + i, book.transform, -300 - 100 * i, null, null);
+            string tab = "insectTab" + i;
+            Engine.RegisterPrefab("Prefabs/" + tab, () => Tab(tab, null, 0, null, null).gameObject);
+            book.containerItems[i] = ((GameObject)Resources.Load("Prefabs/" + tab)).GetComponent<UIPanelTab>();
             book.containerItems[i].width = 80;
             book.containerItems[i].height = 60;
             book.itemInfoPanels[i] = Build.Add<UIPanel>(Build.Sprite("insectInfo" + i, info.transform));

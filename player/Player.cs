@@ -22,6 +22,7 @@ public class Player
     {
         Register();
         Engine.LoadScene(0);
+        Engine.Step();
         return new Player();
     }
 
@@ -34,7 +35,20 @@ public class Player
         Engine.Quit();
     }
 
-    static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+    // Thrown only by the parsing of a command's own words.
+    class BadCommand : Exception { public BadCommand(string message) : base(message) { } }
+
+    static string Word(string[] w, int i)
+    {
+        if (i >= w.Length) throw new BadCommand("Missing argument: ");
+        return w[i];
+    }
+
+    static float Number(string[] w, int i)
+    {
+        if (!float.TryParse(Word(w, i), NumberStyles.Float, CultureInfo.InvariantCulture, out float n)) throw new BadCommand("Not a number in: ");
+        return n;
+    }
 
     // Carries out one command; prints why when it cannot.
     public void Execute(string line)
@@ -45,19 +59,18 @@ public class Player
         {
             switch (w[0])
             {
-                case "wait": Engine.Run(Number(w[1])); break;
-                case "key": Key(w[1], Engine.FrameTime); break;
-                case "hold": Key(w[1], Number(w[2])); break;
-                case "click": Click(new Vector3(Number(w[1]), Number(w[2]), 0)); break;
-                case "drag": Drag(new Vector3(Number(w[1]), Number(w[2]), 0), new Vector3(Number(w[3]), Number(w[4]), 0)); break;
-                case "tap": Tap(w[1]); break;
-                case "show": Show(w[1]); break;
+                case "wait": Engine.Run(Number(w, 1)); break;
+                case "key": Key(Word(w, 1), Engine.FrameTime); break;
+                case "hold": Key(Word(w, 1), Number(w, 2)); break;
+                case "click": Click(new Vector3(Number(w, 1), Number(w, 2), 0)); break;
+                case "drag": Drag(new Vector3(Number(w, 1), Number(w, 2), 0), new Vector3(Number(w, 3), Number(w, 4), 0)); break;
+                case "tap": Tap(Word(w, 1)); break;
+                case "show": Show(Word(w, 1)); break;
                 case "quit": Engine.Quit(); break;
                 default: Console.WriteLine("Unknown command: " + w[0]); break;
             }
         }
-        catch (IndexOutOfRangeException) { Console.WriteLine("Missing argument: " + line); }
-        catch (FormatException) { Console.WriteLine("Not a number in: " + line); }
+        catch (BadCommand e) { Console.WriteLine(e.Message + line); }
     }
 
     static void Key(string name, float seconds)

@@ -83,10 +83,8 @@ public class HomePlaneController : MonoBehaviour {
 	
 	void Awake(){
 		if(GameInfo.memberInfo != null){
-			// Hides the lock on each unlocked illustration among the first illustrations.Count
-			// children of the illustration list.
+			// Hides the lock on the first illustrations.Count children of the illustration list.
 			for(int i=0;i<GameInfo.memberInfo.illustrations.Count;i++){
-				if(GameInfo.memberInfo.illustrations[i].have)
 				tujianScrollList.transform.GetChild(i).FindChild("lock").localScale = new Vector3(0,0,1);
 			}	
 			// For each prize i, zero scale hides either bug{i}lock or bug{i}unlock under the first

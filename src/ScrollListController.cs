@@ -24,6 +24,8 @@ public class ScrollListController : MonoBehaviour {
 	{
 		if(Input.GetMouseButtonDown(0)){
 			currentValue = scrollList.ScrollPosition;	//按下时非格数
+			// The list may have been scrolled by code since the last swipe.
+			CurrentStoryIndex = scrollList.ScrollIndex;
 			currentMPos = Input.mousePosition;	
 			
 		}

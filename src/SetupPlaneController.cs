@@ -94,7 +94,7 @@ public class SetupPlaneController : MonoBehaviour
             // Stops a running timer first so repeated taps restart the 2 s hold instead of letting
             // an earlier run shrink the hint early.
             StopCoroutine("ITutorialSetting");
-            StartCoroutine(ITutorialSetting());
+            StartCoroutine("ITutorialSetting");
         }
     }
     /// <summary>

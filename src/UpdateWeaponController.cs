@@ -82,7 +82,7 @@ public class UpdateWeaponController : MonoBehaviour
                     // Restarts the popup timer so back-to-back upgrades each get the full 2 s
                     // display.
                     StopCoroutine("ITutorialSetting");
-                    StartCoroutine(ITutorialSetting());
+                    StartCoroutine("ITutorialSetting");
                 }
             }
             else

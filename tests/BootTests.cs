@@ -55,4 +55,17 @@ public class BootTests : IDisposable
         game.Do("quit");
         Assert.Equal(778, Game.Saved().gold);
     }
+
+    // The player runs the first frame at launch, so a quit as the first command ends cleanly; the
+    // play time counts whole seconds of frames (60 frames, with the first, are 2 s).
+    [Fact]
+    public void AQuitFirstEndsCleanlyAndPlayTimeCountsItsSeconds()
+    {
+        Console.SetIn(new StringReader("quit\n"));
+        Player.Main();
+        Console.SetIn(new StringReader("wait 1.97\nquit\n"));
+        Player.Main();
+        MemberLogDto log = JsonMapper.ToObject<MemberLogDto>(PlayerPrefs.GetString("playInfo"));
+        Assert.Equal(2, log.gameTimeDtos[0].time_long);
+    }
 }

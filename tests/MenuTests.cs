@@ -120,6 +120,9 @@ public class MenuTests : IDisposable
         Assert.Equal(1, ScrollIndex("sceneList"));
         game.Do("wait 2");
         Assert.Equal(0, Get("scene2").transform.position.x, 0.01);
+        // After that pull-back by code, a swipe back reaches the first scene.
+        game.Do("drag 140 160 340 160", "wait 1.2");
+        Assert.Equal(0, Get("sceneList").GetComponent<UIScrollList>().ScrollPosition);
     }
 
     [Fact]
@@ -142,10 +145,11 @@ public class MenuTests : IDisposable
     public void AWeaponUpgradeTakesThePriceAndTheListFollows()
     {
         game.Start();
+        Me.gold = 900;
         game.Do("tap cBtn2", "wait 0.2");
         Transform list = Get("weaponList").transform;
         Assert.All(Enumerable.Range(0, 4), i => Assert.Equal("1", Text(list.GetChild(i).Find("unlock").Find("level"))));
-        Assert.Equal("500", Text(Get("strengthenGold").transform));
+        Assert.Equal("900", Text(Get("strengthenGold").transform));
 
         game.Do("tap weapon2", "wait 0.2");
         Assert.True(Active("UpdateWeaponPanel"));
@@ -159,7 +163,7 @@ public class MenuTests : IDisposable
         Me.gold = 1500;
         game.Do("tap upgradeBtn", "wait 0.2");
         Assert.Equal((2, 500), (Me.weapons[2].level, Me.gold));
-        Assert.Equal(new[] { "2", "3", "3000", "500" }, new[] { "curLevel", "nextLevel", "needMoney", "upgradeGold" }.Select(n => Text(Get(n).transform)));
+        Assert.Equal(new[] { "2", "3", "3000", "500" }, new[] { "curLevel", "nextLevel", "needMoney", "strengthenGold" }.Select(n => Text(Get(n).transform)));
 
         // Back goes to the weapon list first, then to the header.
         game.Do("tap strengthenBack", "wait 0.2");
@@ -174,15 +178,20 @@ public class MenuTests : IDisposable
     public void AtTheTopLevelTheUpgradeButtonIsHidden()
     {
         game.Start();
-        Me.weapons[0].level = 4;
+        Me.weapons[0].level = 3;
         Me.gold = 10000;
-        game.Do("tap cBtn2", "wait 0.2", "tap weapon0", "wait 0.2", "tap upgradeBtn", "wait 0.2");
-        Assert.Equal((5, 4000), (Me.weapons[0].level, Me.gold));
+        game.Do("tap cBtn2", "wait 0.2", "tap weapon0", "wait 0.2", "tap upgradeBtn", "wait 1.5", "tap upgradeBtn", "wait 1");
+        Assert.Equal((5, 1000), (Me.weapons[0].level, Me.gold));
+        // The second upgrade's popup is shown its full 2 s.
+        Assert.Equal(Vector3.one, Scale("upgradeDone"));
         Assert.True(Get("upgradeBtn").GetComponent<UIButton>().IsHidden());
         Assert.Equal("75", Text(Get("consume").transform));
         game.Do("tap upgradeClose", "wait 0.2");
         Assert.Equal(Vector3.zero, Get("weapon0").transform.Find("unlock").Find("updateBtn").localScale);
         Assert.Equal("5", Text(Get("weapon0").transform.Find("unlock").Find("level")));
+        // The hidden button takes no tap.
+        game.Do("tap weapon0", "wait 0.2");
+        Assert.False(Active("UpdateWeaponPanel"));
         game.Do("tap strengthenBack", "wait 0.2");
         Assert.True(Active("HeaderPanel"));
     }
@@ -209,7 +218,10 @@ public class MenuTests : IDisposable
         Assert.Equal(0, Get("buyClickSound").audio.volume);
         Assert.Equal(Vector3.zero, Scale("informCheck"));
         Assert.Equal(Vector3.one, Scale("tutorialCheck"));
-        game.Do("wait 2.5");
+        // A second tap restarts the 2 s hint.
+        game.Do("tap tutorialBtn", "wait 1.9");
+        Assert.Equal(Vector3.one, Scale("tutorialCheck"));
+        game.Do("wait 1");
         Assert.Equal(Vector3.zero, Scale("tutorialCheck"));
 
         game.Do("tap musicBtn", "tap soundBtn", "tap informBtn", "tap setupClose", "wait 0.2");
@@ -230,7 +242,6 @@ public class MenuTests : IDisposable
     {
         game.Start();
         Me.prizes[2].have = true;
-        Me.illustrations[3].have = true;
         game.Do("tap cBtn3", "wait 0.2");
         Assert.True(Active("achPanel"));
         Assert.Equal(new Vector3(0, 0, 1), Scale("bug2lock"));
@@ -241,7 +252,12 @@ public class MenuTests : IDisposable
         game.Do("tap tujianTab", "wait 0.2");
         Assert.True(Active("tujianPanel"));
         Transform book = Get("tujianList").transform;
-        Assert.Equal(new[] { true, false, false, true, false }, Enumerable.Range(0, 5).Select(i => book.GetChild(i).Find("lock").localScale.x == 0));
+        Assert.All(Enumerable.Range(0, 29), i => Assert.Equal(0, book.GetChild(i).Find("lock").localScale.x));
+        // The insect book's tabs are copies of the tab prefabs; each brings in its info.
+        Assert.Null(GameObject.Find("insectTab1"));
+        game.Do("tap insectTab1(Clone)", "wait 0.2");
+        Assert.True(Active("insectInfo1"));
+        Assert.False(Active("insectInfo0"));
 
         game.Do("tap rankTab", "wait 0.2");
         Assert.False(Active("rankPanel"));

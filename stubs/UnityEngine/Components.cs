@@ -135,6 +135,8 @@ namespace UnityEngine
             Transform t = transform;
             Vector3 s = t.lossyScale;
             Vector3 size = Vector3.Scale(Size, new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)));
+            // A box with no extent on an axis (a control scaled to 0 to hide it) takes no ray.
+            if (size.x == 0 || size.y == 0 || size.z == 0) return false;
             Quaternion inv = Quaternion.Inverse(t.rotation);
             Vector3 o = inv * (ray.origin - t.TransformPoint(Center)), d = inv * ray.direction;
             float tMin = 0, tMax = distance;

@@ -168,8 +168,8 @@ namespace UnityEngine
         public static void Step()
         {
             Time.deltaTime = FrameTime;
-            Time.time += FrameTime;
             Time.frameCount++;
+            Time.time = Time.frameCount * FrameTime;
 
             List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
             foreach (GameObject go in objects.ToArray())
