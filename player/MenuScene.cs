@@ -33,7 +33,7 @@ static class MenuScene
         AudioSource click = Build.Add<AudioSource>(Build.Obj("buttonClickSound"));
         AudioSource buy = Build.Add<AudioSource>(Build.Obj("buyClickSound"));
         GameObject quitCover = Build.Obj("QuitCoverBg");
-        Build.Box("quitCover", quitCover.transform, 0, 0, -10, 960, 640, 1).active = false;
+        Build.Add<UIButton>(Build.Box("quitCover", quitCover.transform, 0, 0, -10, 960, 640, 1)).gameObject.active = false;
         Build.Add<GUIText>(Build.Obj("HUD"));
         Build.Add<GUIFunctions>(Build.Obj("guiFunctions"));
 

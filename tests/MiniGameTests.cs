@@ -80,7 +80,11 @@ public class MiniGameTests : IDisposable
         Assert.Equal(0, GameObject.Find("smallGames").camera.depth);
         game.Do("tap play");
         Assert.Equal(Main.STATE.SmallGame, Main.main.gameState);
-        game.Do("wait 6", "tap play", "wait 0.5", "tap stop", "wait 4");
+        // A paused insect standing over the play button does not stop the tap.
+        game.Do("wait 6");
+        insect.position = GameObject.Find("play").transform.position - MainGUI.battleCamera.transform.forward * 5;
+        game.Do("tap play", "wait 0.5", "tap stop", "wait 4");
+        insect.position = at;
         Assert.True(Active("JiangliPanel"));
         game.Do("wait 3");
         Assert.Equal("360", Text("JiangliPanel"));

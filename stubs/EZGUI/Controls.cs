@@ -10,7 +10,8 @@ using UnityEngine;
 
 // Which collider the mouse is over this frame, worked out once a frame so that every control
 // agrees: the active cameras are tried from the highest depth down, and the first whose ray hits
-// a collider decides; the nearest hit is the one. Hidden controls let the ray pass.
+// a collider decides; the nearest hit is the one. Hidden controls let the ray pass, and so does
+// a collider that belongs to no control or scroll list (EZ GUI takes input on its own layer only).
 public static class UIHits
 {
     public const float Distance = 10000f;
@@ -50,7 +51,7 @@ public static class UIHits
             while (Physics.Raycast(ray, out RaycastHit h, Distance))
             {
                 UIControl control = h.collider.GetComponent<UIControl>();
-                if (control == null || !control.hidden) return h.collider;
+                if (control != null ? !control.hidden : InList(h.collider.transform)) return h.collider;
                 h.collider.enabled = false;
                 passed.Add(h.collider);
             }
@@ -60,6 +61,12 @@ public static class UIHits
         {
             foreach (Collider c in passed) c.enabled = true;
         }
+    }
+
+    static bool InList(Transform t)
+    {
+        for (; t != null; t = t.parent) if (t.GetComponent<UIScrollList>() != null) return true;
+        return false;
     }
 
     // Whether t is the given transform or lies below it.

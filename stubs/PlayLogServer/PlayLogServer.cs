@@ -1,5 +1,6 @@
 // Stands in for the play-log server that PlayInfo.submitDto posts to: it takes the form field "dto"
-// on a loopback port, keeps and prints each one it receives, and answers "true".
+// on a loopback port, keeps and prints each one it receives, and answers "true" only for a received
+// dto ("false" when none came).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -36,9 +37,12 @@ public class PlayLogServer
             catch (Exception) { return; }
             string body = new StreamReader(context.Request.InputStream).ReadToEnd();
             string dto = HttpUtility.ParseQueryString(body)["dto"];
-            lock (Received) Received.Add(dto);
-            Console.WriteLine("dto: " + dto);
-            using (StreamWriter answer = new StreamWriter(context.Response.OutputStream)) answer.Write("true");
+            if (dto != null)
+            {
+                lock (Received) Received.Add(dto);
+                Console.WriteLine("dto: " + dto);
+            }
+            using (StreamWriter answer = new StreamWriter(context.Response.OutputStream)) answer.Write(dto != null ? "true" : "false");
         }
     }
 
