@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 public class BattleTests : IDisposable
 {
@@ -19,19 +20,7 @@ public class BattleTests : IDisposable
         game.Dispose();
     }
 
-    // Starts the game, sets up the profile and enters the battle of level 1.
-    void Battle(bool tutorial = false, int gold = 500)
-    {
-        game.Start();
-        UnityEngine.Random.seed = 1;
-        GameInfo.memberInfo.tutorialState = tutorial;
-        GameInfo.memberInfo.gold = gold;
-        Engine.LoadScene(3);
-        game.Do("wait 1");
-    }
-
     static Spider Tank { get { return Main.main.spiders[0].GetComponent<Spider>(); } }
-    static int Gold { get { return GameInfo.memberInfo.gold; } }
 
     // Live insects (of one type, or any) on screen above the tank area, off the HUD's top corners.
     static SingleInsect[] Insects(int type = -1)
@@ -60,16 +49,10 @@ public class BattleTests : IDisposable
         Main.main.insectsManager.InitQueue(4, 0, 61, 4, 0, 5, 20, 20000);
     }
 
-    static bool Active(string name)
-    {
-        GameObject go = GameObject.Find(name);
-        return go != null && go.active;
-    }
-
     [Fact]
     public void TheFirstBattleRunsTheTutorialAndGivesBackItsGoldALaterOneSkipsIt()
     {
-        Battle(tutorial: true);
+        game.Battle(tutorial: true);
         Assert.Equal(0, Main.main.helpState);
         Assert.False(Active("honorPanel"));
         // Step 0: read, then one shot.
@@ -125,7 +108,7 @@ public class BattleTests : IDisposable
     [Fact]
     public void ATapOnTheFieldFiresAtTheBetAndATapOnTheTankAreaFiresNothing()
     {
-        Battle();
+        game.Battle();
         game.ClickAt(new Vector3(0, 0, 40));
         Assert.Equal(499, Gold);
         GameObject shot = GameObject.FindWithTag("Weapon");
@@ -145,7 +128,7 @@ public class BattleTests : IDisposable
     [Fact]
     public void AHitInsectPaysAwardTimesBetShowsTheNumbersAndTheProfileGrows()
     {
-        Battle();
+        game.Battle();
         Butterflies();
         game.Do("wait 2.5", "tap mainSpider", "tap mainSpider", "tap weaponPlus", "tap weaponPlus");
         Assert.Equal(2, Tank.curWeapon);
@@ -176,7 +159,7 @@ public class BattleTests : IDisposable
     [Fact]
     public void TappingTheTankCyclesTheWeaponsAndTheLaserLocksATappedInsect()
     {
-        Battle();
+        game.Battle();
         for (int weapon = 1; weapon <= 3; weapon++)
         {
             game.Do("tap mainSpider");
@@ -200,7 +183,7 @@ public class BattleTests : IDisposable
     public void WeaponPlusAndMinusChangeTheBetWithinTheLevelsConsume()
     {
         // A bet above the gold falls back to the net at 1.
-        Battle(gold: 2);
+        game.Battle(gold: 2);
         game.Do("tap weaponPlus", "tap weaponPlus");
         game.ClickAt(new Vector3(0, 0, 40));
         Assert.Equal(2, Gold);
@@ -229,7 +212,7 @@ public class BattleTests : IDisposable
     [Fact]
     public void ThePauseDialogStopsTheFightFlipsMusicAndSoundResumesAndGoesToTheMenu()
     {
-        Battle();
+        game.Battle();
         Console.SetOut(output);
         game.Do("tap pause", "wait 0.5");
         Assert.True(Active("pauseDialog(Clone)"));
@@ -259,7 +242,7 @@ public class BattleTests : IDisposable
     [Fact]
     public void EscapeOpensTheExitDialogAndTheMenuKeyThePauseDialog()
     {
-        Battle();
+        game.Battle();
         game.Do("key Escape", "wait 0.1");
         Assert.True(Active("exitDialog(Clone)"));
         Assert.Equal(Main.STATE.Pause, Main.main.gameState);
@@ -280,7 +263,7 @@ public class BattleTests : IDisposable
     [Fact]
     public void LowGoldShowsTheHandTheClockPaysAndNoMoneyOpensTheIAPPanel()
     {
-        Battle(gold: 150);
+        game.Battle(gold: 150);
         Assert.True(Active("hand(Clone)"));
 
         // At 0 gold a shot attempt leads to the noMoney notice, whose iap2 opens the IAP panel.
@@ -314,7 +297,7 @@ public class BattleTests : IDisposable
     public void AnAdIsShownEveryFortySecondsAndHiddenTwentySecondsLater()
     {
         Console.SetOut(TextWriter.Synchronized(output));
-        Battle();
+        game.Battle();
         Stopwatch clock = Stopwatch.StartNew();
         int shown = output.ToString().IndexOf("showUmobAds");
         Assert.True(shown >= 0);

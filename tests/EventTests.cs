@@ -4,25 +4,13 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 public class EventTests : IDisposable
 {
     readonly Game game = new Game();
     public void Dispose() { game.Dispose(); }
 
-    // Starts the game (with a seed for Random) and enters the battle of a level, past the tutorial.
-    void Battle(int level = 1, int gold = 500, int seed = 1)
-    {
-        if (game.Player == null) game.Start();
-        UnityEngine.Random.seed = seed;
-        GameInfo.memberInfo.selectScene = level - 1;
-        GameInfo.memberInfo.tutorialState = false;
-        GameInfo.memberInfo.gold = gold;
-        Engine.LoadScene(3);
-        game.Do("wait 1");
-    }
-
-    static int Gold { get { return GameInfo.memberInfo.gold; } }
     static GameObject Find(string name) { return GameObject.Find(name); }
     static string Tex(string name) { return Find(name).renderer.material.mainTexture.name; }
 
@@ -54,7 +42,7 @@ public class EventTests : IDisposable
     [Fact]
     public void GoldPastEachPrizeScoreWinsItsHonorWithTheTipsOnceAndATapShowsTheNextHonorsTip()
     {
-        Battle();
+        game.Battle();
         Assert.Equal("ch_1", Tex("honor"));
         WinPast(1000);
         Assert.Equal("hd_1", Find("ch2").renderer.material.mainTexture.name);
@@ -92,7 +80,7 @@ public class EventTests : IDisposable
     {
         game.Start();
         for (int i = 0; i < 7; i++) GameInfo.memberInfo.prizes[i].have = true;
-        Battle();
+        game.Battle();
         Assert.Equal("ch_8", Tex("honor"));
         WinPast(500000);
         game.Do("wait 7.5");
@@ -103,12 +91,12 @@ public class EventTests : IDisposable
         ShootUntil(() => Gold == 500000);
         game.Do("wait 1");
         Assert.Null(Find("getHonor(Clone)"));
-        Battle(gold: 500);
+        game.Battle(gold: 500);
         Assert.Null(Find("honorPanel"));
 
         // In the tutorial gold past a prize score wins nothing.
         for (int i = 0; i < 8; i++) GameInfo.memberInfo.prizes[i].have = false;
-        Battle(gold: 999);
+        game.Battle(gold: 999);
         GameInfo.memberInfo.tutorialState = true;
         Engine.LoadScene(3);
         game.Do("wait 1", "tap helpNext", "wait 1");
@@ -121,7 +109,7 @@ public class EventTests : IDisposable
     [Fact]
     public void GoldWonFillsTheEnergyBarAndAFullBarLaunchesTenNetsOrTheLaserThenShotsGoOn()
     {
-        Battle();
+        game.Battle();
         Main.main.goldManager.superWeaponPower = 0.5f;
         int gold = Gold;
         ShootUntil(() => Gold > gold);
@@ -165,7 +153,7 @@ public class EventTests : IDisposable
     [Fact]
     public void ATappedTaskCountsItsKindsKillsAndPaysWhenDoneNothingWhenTimedOutAndTheNextFollows()
     {
-        Battle(seed: 5);
+        game.Battle(seed: 5);
         game.Do("wait 30");
         Assert.NotNull(Find("taskPanel(Clone)"));
         int gold = Gold;
@@ -215,7 +203,7 @@ public class EventTests : IDisposable
     [Fact]
     public void Level3BringsTwoRestingSideSpidersThatATapWakesOrRests()
     {
-        Battle(3);
+        game.Battle(3);
         Transform left = Main.main.spiders[1], right = Main.main.spiders[3];
         Assert.Equal(new Vector3(-133, 20, 0), Main.main.platforms[0].position);
         Assert.Equal(new Vector3(133, 20, 0), Main.main.platforms[1].position);
@@ -245,7 +233,7 @@ public class EventTests : IDisposable
         Assert.Equal(496, Gold);
 
         // Other levels have no side spiders.
-        Battle(2);
+        game.Battle(2);
         Assert.Null(Find("spider(Clone)"));
         Assert.Null(Main.main.platforms);
     }

@@ -18,7 +18,7 @@ public class Game : IDisposable
     public Game()
     {
         PlayerPrefs.FilePath = PrefsFile;
-        Application.platform = RuntimePlatform.LinuxPlayer;
+        Application.platform = RuntimePlatform.WindowsEditor;
     }
 
     // Starts the player (scene 0) and runs the given game time.
@@ -27,6 +27,29 @@ public class Game : IDisposable
         Player = Player.Start();
         Engine.Run(seconds);
         return this;
+    }
+
+    // Enters the battle of a level (1..5) as the loading scene opens it, the game started first if
+    // it has not, with the profile set up and a seed for Random; returns the level's spawner.
+    public InsectsLocus Battle(int level = 1, bool tutorial = false, int gold = 500, int seed = 1)
+    {
+        if (Player == null) Start();
+        GameInfo.memberInfo.selectScene = level - 1;
+        GameInfo.memberInfo.tutorialState = tutorial;
+        GameInfo.memberInfo.gold = gold;
+        UnityEngine.Random.seed = seed;
+        Engine.LoadScene(3);
+        Do("wait 1");
+        return GameObject.Find("insectsLocus").GetComponent<InsectsLocus>();
+    }
+
+    public static int Gold { get { return GameInfo.memberInfo.gold; } }
+
+    // Whether the object of that name (an active one first) is active.
+    public static bool Active(string name)
+    {
+        GameObject go = Engine.FindAny(name);
+        return go != null && go.active;
     }
 
     public void Do(params string[] commands)

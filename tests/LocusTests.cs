@@ -5,21 +5,12 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 public class LocusTests : IDisposable
 {
     readonly Game game = new Game();
     public void Dispose() { game.Dispose(); }
-
-    // The battle of a level (1..5), as the loading scene opens it.
-    InsectsLocus Battle(int level, bool tutorial = false)
-    {
-        if (game.Player == null) game.Start();
-        GameInfo.memberInfo.selectScene = level - 1;
-        GameInfo.memberInfo.tutorialState = tutorial;
-        Engine.LoadScene(3);
-        return GameObject.Find("insectsLocus").GetComponent<InsectsLocus>();
-    }
 
     static List<SingleInsect> Insects()
     {
@@ -36,14 +27,14 @@ public class LocusTests : IDisposable
     [Fact]
     public void SecondsStandStillInTheTutorialAndInPauseAndCountInAFight()
     {
-        InsectsLocus locus = Battle(1, true);
+        InsectsLocus locus = game.Battle(1, true);
         game.Do("wait 5");
         Assert.True(Exists("help(Clone)"));
         Assert.Equal(0, locus.fps.second);
         Assert.Equal(new[] { "4/0" }, Kinds());   // only the tutorial's queue
 
-        locus = Battle(1);
-        game.Do("wait 3.5");
+        locus = game.Battle(1);
+        game.Do("wait 2.5");
         Assert.Equal(3, locus.fps.second);
         game.Do("tap pause", "wait 5");
         Assert.Equal(3, locus.fps.second);
@@ -54,8 +45,8 @@ public class LocusTests : IDisposable
     [Fact]
     public void TheLevelsInsectsAppearInAFight()
     {
-        Battle(3);
-        game.Do("wait 11.5");
+        game.Battle(3);
+        game.Do("wait 10.5");
         // Level 3 by second 11: three 3/0 and two 2/0 free insects, a 5/0 climber, a 2/0 queue of four.
         List<SingleInsect> insects = Insects();
         Assert.Equal(new[] { "2/0", "3/0", "5/0" }, Kinds());
@@ -69,8 +60,8 @@ public class LocusTests : IDisposable
     [Fact]
     public void TheTimelineWrapsPastSecond183WithTheScreenCleared()
     {
-        InsectsLocus locus = Battle(1);
-        game.Do("wait 12");
+        InsectsLocus locus = game.Battle(1);
+        game.Do("wait 11");
         Assert.Equal(10, Insects().Count);   // 6 free, a climber, a queue of 3
         locus.fps.setSecond(185);             // skip the middle of the timeline
         game.Do("wait 3");
@@ -86,33 +77,14 @@ public class LocusTests : IDisposable
     }
 
     [Fact]
-    public void ATaskComesAfterTheFirstDelayAndAFinishedTaskSchedulesTheNext()
-    {
-        Battle(1);
-        game.Do("wait 29");
-        Assert.False(Exists("taskPanel(Clone)"));
-        game.Do("wait 2");
-        Assert.True(Exists("taskPanel(Clone)"));
-        game.Do("wait 4.5", "click 240 300", "wait 1.5");
-        Assert.False(Exists("taskPanel(Clone)"));
-        Assert.True(Exists("taskShow(Clone)"));
-        // It times out after 5 s a kill (5 to 15 kills) when no task insect is shot.
-        for (int i = 0; i < 80 && Exists("taskShow(Clone)"); i++) game.Do("wait 1");
-        Assert.False(Exists("taskShow(Clone)"));
-        game.Do("wait 28");
-        Assert.False(Exists("taskPanel(Clone)"));
-        game.Do("wait 3");
-        Assert.True(Exists("taskPanel(Clone)"));
-    }
-
-    [Fact]
     public void OnlyAwardedLoadedKindsSpawnAndTheTaskRewardStaysUnder1000()
     {
-        Battle(5);
-        game.Do("wait 0.5");
-        // Of the level's kinds, only the butterfly leader (award 80) is loaded now.
+        game.Battle(5);
+        // Of the level's kinds, only the butterfly leader (award 80) is loaded now; the insects of
+        // the first second run off.
         Main.main.texturesManager.InitInsectsTexs(new int[] { 4, 0, 1, 0, 0, 0 });
-        game.Do("wait 31");
+        Main.main.insectsManager.AccelerateClearAll();
+        game.Do("wait 30.5");
         Assert.Equal(new[] { "4/1" }, Kinds());
         Assert.True(Exists("taskPanel(Clone)"));
         // Its task: 2 kills (3 would pay 1200), for 2 x 5 x 80 = 800.

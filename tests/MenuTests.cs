@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 public class MenuTests : IDisposable
 {
@@ -25,7 +26,6 @@ public class MenuTests : IDisposable
 
     static MemberInfoDto Me { get { return GameInfo.memberInfo; } }
     static GameObject Get(string name) { return Engine.FindAny(name); }
-    static bool Active(string name) { GameObject go = Get(name); return go != null && go.active; }
     static string Text(Transform t) { return t.GetComponent<SpriteText>().Text; }
     static Vector3 Scale(string name) { return Get(name).transform.localScale; }
 
@@ -209,7 +209,7 @@ public class MenuTests : IDisposable
         Console.SetOut(android);
         Application.platform = RuntimePlatform.Android;
         game.Do("tap musicBtn", "tap soundBtn", "tap informBtn", "tap tutorialBtn", "wait 0.6");
-        Application.platform = RuntimePlatform.LinuxPlayer;
+        Application.platform = RuntimePlatform.WindowsEditor;
         Console.SetOut(stdout);
         Assert.Contains("CancelNotification()", android.ToString());
         Assert.Equal((false, false, false, true), (Me.musicState, Me.soundState, Me.informState, Me.tutorialState));

@@ -5,32 +5,13 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 public class MiniGameTests : IDisposable
 {
     readonly Game game = new Game();
     public void Dispose() { game.Dispose(); }
 
-    // Starts the game and enters the battle of a level without the tutorial.
-    void Battle(int level = 1)
-    {
-        if (game.Player == null) game.Start();
-        GameInfo.memberInfo.tutorialState = false;
-        GameInfo.memberInfo.selectScene = level - 1;
-        GameInfo.memberInfo.gold = 500;
-        UnityEngine.Random.seed = level;
-        Engine.LoadScene(3);
-        game.Do("wait 1");
-    }
-
-    static int Gold { get { return GameInfo.memberInfo.gold; } }
-    static Spider Tank { get { return Main.main.spiders[0].GetComponent<Spider>(); } }
-
-    static bool Active(string name)
-    {
-        GameObject go = GameObject.Find(name);
-        return go != null && go.active;
-    }
 
     static string Text(string panel)
     {
@@ -68,7 +49,7 @@ public class MiniGameTests : IDisposable
     [Fact]
     public void TheRouletteIsPlayedAndStoppedItsPrizeCountedUpAndAddedToTheGoldThenTheFightGoesOn()
     {
-        Battle();
+        game.Battle();
         Main.main.insectsManager.InitInsect(4, 0, 20, -0.4f, false);
         game.Do("wait 1");
         Transform insect = Insects(4)[0].transform;
@@ -115,7 +96,7 @@ public class MiniGameTests : IDisposable
     [Fact]
     public void TheGoldBoxDropsCoinsTheCollectorMovesWithTheArrowKeysAndTheCaughtCoinsArePaid()
     {
-        Battle();
+        game.Battle();
         Main.main.insectsManager.InitInsect(4, 0, 20, -0.4f, false);
         game.Do("wait 1");
         Transform insect = Insects(4)[0].transform;
@@ -152,7 +133,7 @@ public class MiniGameTests : IDisposable
     [Fact]
     public void ASpecialInsectComesAfterTwoMinutesAndItsDeathStartsOneMiniGameButNotDuringOne()
     {
-        Battle();
+        game.Battle();
         game.Do("wait 120.5");
         SingleInsect special = Insects().Single(i => i.isSpecial);
         Assert.NotNull(special.transform.Find("leaderLight(Clone)"));
@@ -173,7 +154,7 @@ public class MiniGameTests : IDisposable
     [Fact]
     public void AGoldBoxBugOfScale32GivesTheTankADoubleLaunchAtDoubleCostFor30Seconds()
     {
-        Battle();
+        game.Battle();
         Main.main.insectsManager.InitInsect(8, 0, 32, -0.2f, true);
         Shoot(8);
         Assert.True(Active("boxBugDouble(Clone)"));
@@ -187,7 +168,7 @@ public class MiniGameTests : IDisposable
     {
         foreach (int scale in new[] { 24, 40 })
         {
-            Battle();
+            game.Battle();
             Main.main.insectsManager.InitInsect(0, 0, 18, -0.4f, false);   // award 2
             Main.main.insectsManager.InitInsect(4, 1, 20, -0.4f, false);   // award 80
             Main.main.insectsManager.InitInsect(8, 0, scale, -0.2f, true);
@@ -211,7 +192,7 @@ public class MiniGameTests : IDisposable
     [Fact]
     public void OnLevel5AHitInsectOfAward2CanStartAChainLightningThatLinksAndHitsItsKind()
     {
-        Battle(5);
+        game.Battle(5, seed: 5);
         for (int i = 0; i < 10; i++) Main.main.insectsManager.InitInsect(0, 0, 18, -0.4f, false);
         Func<SingleInsect[]> near = () => Insects(0).Where(i => Mathf.Abs(i.transform.position.x) < 100 && Mathf.Abs(i.transform.position.z) < 60).ToArray();
         for (int i = 0; i < 40 && near().Length < 5; i++) game.Do("wait 0.25");

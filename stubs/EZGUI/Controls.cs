@@ -221,7 +221,7 @@ public class SpriteText : MonoBehaviour
 public class EZAnimation
 {
     public enum ANIM_TYPE { FadeMaterial }
-    public enum ANIM_MODE { To, FromTo, By }
+    public enum ANIM_MODE { To, FromTo }
     public enum EASING_TYPE { Linear, QuarticOutIn, ExponentialInOut }
 
     // The eased fraction for a linear fraction t in 0..1.
@@ -243,7 +243,6 @@ public class EZAnimation
 
 public class AnimParams
 {
-    public EZAnimation.ANIM_TYPE type;
     public EZAnimation.ANIM_MODE mode;
     public float delay;
     public float duration;
@@ -259,7 +258,7 @@ public class EZTransition
 
     public AnimParams AddElement(EZAnimation.ANIM_TYPE type)
     {
-        AnimParams p = new AnimParams { type = type };
+        AnimParams p = new AnimParams();
         elements.Add(p);
         return p;
     }

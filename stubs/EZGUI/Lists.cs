@@ -55,11 +55,7 @@ public class UIScrollList : MonoBehaviour
         return index >= 0 && index < items.Count ? items[index] : null;
     }
 
-    public float ScrollPosition
-    {
-        get { return scrollPosition; }
-        set { ScrollListTo(value); }
-    }
+    public float ScrollPosition { get { return scrollPosition; } }
 
     // The item scrolled to: the target of a running ScrollToItem, else the item nearest the position.
     public int ScrollIndex

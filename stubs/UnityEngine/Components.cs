@@ -87,8 +87,6 @@ namespace UnityEngine
             }
         }
 
-        float Aspect { get { return (float)Screen.width / Screen.height; } }
-
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
             float half = Screen.height / 2f;

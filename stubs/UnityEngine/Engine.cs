@@ -267,7 +267,7 @@ namespace UnityEngine
 
         // ------------------------------------------------------------------ instantiate
         // Clones a hierarchy with its components; references inside the hierarchy point at the
-        // clones. Serialised fields (public or [SerializeField]) are copied, the rest start fresh.
+        // clones. Serialised fields (public) are copied, the rest start fresh.
         internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
@@ -333,7 +333,7 @@ namespace UnityEngine
                 {
                     if (f.IsNotSerialized || f.IsInitOnly) continue;
                     bool unityType = f.DeclaringType.Namespace == "UnityEngine" && !typeof(MonoBehaviour).IsAssignableFrom(f.DeclaringType);
-                    if (!unityType && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    if (!unityType && !f.IsPublic) continue;
                     if (!unityType && !Serializable(f.FieldType)) continue;
                     f.SetValue(to, CopyValue(f.GetValue(from), map));
                 }

@@ -209,7 +209,4 @@ namespace UnityEngine
             return found.ToArray();
         }
     }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
 }

@@ -16,7 +16,7 @@ namespace UnityEngine
         public static int frameCount { get; internal set; }
     }
 
-    public enum KeyCode { None, Escape, Menu, LeftArrow, RightArrow, UpArrow, DownArrow, Space, Return }
+    public enum KeyCode { Escape, Menu, LeftArrow, RightArrow }
 
     // Set by the start or a test; the edges (Down/Up) are worked out once a frame by the engine.
     public static class Input
@@ -25,7 +25,7 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> keysNow = new HashSet<KeyCode>(), keysBefore = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition { get; set; }
-        public static Vector3 acceleration { get; set; }
+        public static Vector3 acceleration { get; }
         public static bool mouseButton { get { return mouseNow; } set { mouseNow = value; } }
         public static void SetKey(KeyCode key, bool down) { if (down) keysNow.Add(key); else keysNow.Remove(key); }
 
@@ -45,15 +45,15 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; set; } = 480;
-        public static int height { get; set; } = 320;
+        public static int width { get; } = 480;
+        public static int height { get; } = 320;
     }
 
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
+    public enum RuntimePlatform { OSXEditor, WindowsEditor, IPhonePlayer, Android }
 
     public static class Application
     {
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsEditor;
         public static int loadedLevel { get; internal set; } = -1;
         public static void LoadLevel(int index) { Engine.RequestLoad(index, null); }
         public static AsyncOperation LoadLevelAsync(int index)
@@ -114,7 +114,7 @@ namespace UnityEngine
             }
             else if (path.StartsWith("Prefabs/")) return null;
             else if (path.StartsWith("Sounds/")) result = new AudioClip();
-            else if (path.StartsWith("Materials/") || path.Contains("Material")) result = new Material();
+            else if (path.StartsWith("Materials/")) result = new Material();
             else result = new Texture2D();
             result.name = path.Substring(path.LastIndexOf('/') + 1);
             loaded[path] = result;

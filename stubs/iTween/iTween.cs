@@ -234,7 +234,6 @@ public class iTween : MonoBehaviour
             case Kind.ShakeScale:
                 t.to = ReadVector(args, "amount", Vector3.zero);
                 if (args.Contains("x")) t.to.x = ReadFloat(args, "x", 0);
-                if (args.Contains("y")) t.to.y = ReadFloat(args, "y", 0);
                 if (args.Contains("z")) t.to.z = ReadFloat(args, "z", 0);
                 break;
             case Kind.ScaleTo:
@@ -319,7 +318,6 @@ public class iTween : MonoBehaviour
                 if (finished) t.offset = Vector3.zero;
                 break;
         }
-        if (t.kind != Kind.ValueTo && t.args["onupdate"] is string update) gameObject.SendMessage(update);
     }
 
     // looktarget (when given) or, with orienttopath, the direction of travel.
@@ -367,9 +365,7 @@ public class iTween : MonoBehaviour
     static Vector3 ReadVector(Hashtable args, string key, Vector3 fallback)
     {
         object value = args[key];
-        if (value is Vector3 v) return v;
-        if (value is Transform tr) return tr.position;
-        return fallback;
+        return value is Vector3 v ? v : fallback;
     }
 
     // The path's points (a Vector3[] or Transform[]); it starts from where the object is.
@@ -400,11 +396,9 @@ public class iTween : MonoBehaviour
         return (p1 * 2 + (p2 - p0) * u + (p0 * 2 - p1 * 5 + p2 * 4 - p3) * u2 + (p1 * 3 - p0 - p2 * 3 + p3) * u3) * 0.5f;
     }
 
-    // ValueTo's value at e: an int when from and to are ints (rounded), else a float, Vector2 or Vector3.
+    // ValueTo's value at e: an int when from and to are ints (rounded), else a float.
     static object LerpValue(object from, object to, float e)
     {
-        if (from is Vector3 v3) return Vector3.Lerp(v3, (Vector3)to, e);
-        if (from is Vector2 v2) return v2 + ((Vector2)to - v2) * e;
         float a = Convert.ToSingle(from), b = Convert.ToSingle(to), value = a + (b - a) * e;
         if (from is int && to is int) return (int)Math.Round(value);
         return value;
