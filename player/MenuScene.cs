@@ -10,6 +10,12 @@ static class MenuScene
     public static void Register()
     {
         Engine.RegisterScene(2, Menu);
+        // The insect book's tabs, which MyScrollList copies into its pages.
+        for (int i = 0; i < 3; i++)
+        {
+            string tab = "insectTab" + i;
+            Engine.RegisterPrefab("Prefabs/" + tab, () => Tab(tab, null, 0, null, null).gameObject);
+        }
     }
 
     static void Menu()
@@ -205,9 +211,7 @@ static class MenuScene
         book.itemInfoPanels = new UIPanel[3];
         for (int i = 0; i < 3; i++)
         {
-            string tab = "insectTab" + i;
-            Engine.RegisterPrefab("Prefabs/" + tab, () => Tab(tab, null, 0, null, null).gameObject);
-            book.containerItems[i] = ((GameObject)Resources.Load("Prefabs/" + tab)).GetComponent<UIPanelTab>();
+            book.containerItems[i] = ((GameObject)Resources.Load("Prefabs/insectTab" + i)).GetComponent<UIPanelTab>();
             book.containerItems[i].width = 80;
             book.containerItems[i].height = 60;
             book.itemInfoPanels[i] = Build.Add<UIPanel>(Build.Sprite("insectInfo" + i, info.transform));
