@@ -31,6 +31,7 @@ public class Coin : AnimObject {
 				}
 				break;
 			case 1:
+				coinValue = 0;
 				speed = 50;
 				transform.localScale = new Vector3(4,1,4);
 				iTween.ScaleTo(gameObject,iTween.Hash("scale",new Vector3(16,1,16),"time",0.5f));

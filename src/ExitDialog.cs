@@ -4,6 +4,7 @@ public class ExitDialog : MonoBehaviour {
 	
 	GameObject tmpCamera;
 	Camera tmpCamera2;
+	Main.STATE lastState;
 	
 	// Use this for initialization
 	void Start () {
@@ -11,6 +12,7 @@ public class ExitDialog : MonoBehaviour {
 		// A battle is paused; other screens show their own cover instead.
 		if(GameObject.Find("battleCamera"))
 		{
+			lastState = Main.main.gameState;
 			Main.main.gameState = Main.STATE.Pause;
 		}
 		else if(GameObject.Find("QuitCoverBg") != null)
@@ -68,13 +70,16 @@ public class ExitDialog : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Undoes what Start did, including resuming the battle, before the dialog is destroyed.
+	/// Undoes what Start did, including giving the battle back the state it had, before the dialog is
+	/// destroyed.
 	/// </summary>
 	void Die()
 	{
 		if(GameObject.Find("battleCamera"))
 		{
-			Main.main.gameState = Main.STATE.Fight;
+			// A state that changed meanwhile (a round that ended) stands.
+			if(Main.main.gameState == Main.STATE.Pause)
+				Main.main.gameState = lastState;
 		}
 		else if(GameObject.Find("QuitCoverBg") != null)
 		{

@@ -120,6 +120,8 @@ public class GoldBox : AnimObject {
 				texsNum = 16;
 				loopType = AnimObject.LOOPTYPE.PingPong;
 				StartAnim();
+				Main.main.createGoldPoilt();
+				bUpdate = true;
 				InvokeRepeating("FallCoins",0,2f);
 				break;
 		}
@@ -136,6 +138,7 @@ public class GoldBox : AnimObject {
 		{
 			return;
 		}
+		UpdateGoldBox();
 		
 		// Once goldTime runs out, Over starts only once, guarded by firstTime.
 		if(goldTime > 0)

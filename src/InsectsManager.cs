@@ -69,8 +69,8 @@ public class InsectsManager : MonoBehaviour
             }
         }
 
-        // Every call schedules its own FreeInsects, so two freezes within 20 s end at different
-        // times.
+        // Every call restarts the 20 s, so an earlier freeze's FreeInsects cannot end a later one.
+        CancelInvoke("FreeInsects");
         Invoke("FreeInsects", 20); // 20s later: stop to immortal
     }
 

@@ -59,13 +59,15 @@ public class NumberPulley : UnityEngine.MonoBehaviour {
 	    this.renderer.material.mainTextureOffset = new UnityEngine.Vector2(0,newValue);
 	}
 	/// <summary>
-	/// Sets an absolute value with no carry, because its update callback never signals nextNumber.
+	/// Sets an absolute value with no carry, because its update callback never signals nextNumber;
+	/// nextnum follows it, as in InitNumber.
 	/// </summary>
 	void ChangeNumberTwo(int num){
 		this.SurplusNum = num;
 		//停止动画,防止连续点击调用增加减少
 		iTween.Stop(this.gameObject,"value");
         this.beforeNumber = num;
+        nextnum=num/10;
         iTween.ValueTo(this.gameObject,iTween.Hash("from",this.renderer.material.mainTextureOffset.y,"to",this.SurplusNum/10f,"time",this.time,"onupdate","OnOneNumberUpdate"));
 		
 	}

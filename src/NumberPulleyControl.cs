@@ -141,7 +141,7 @@ public class NumberPulleyControl : MonoBehaviour {
 			if(Input.GetMouseButtonUp(0) && hit.transform != null && hit.transform.tag == "Numbers"){
 				float su = move * 10;
 				if(su % 1 != 0){
-					su = su - (int)su <= 0.5?(int)su:(int)su+1;	//四舍五入
+					su = Mathf.Abs(su - (int)su) <= 0.5?(int)su:(int)su+(su<0?-1:1);	//四舍五入
 					hit.transform.renderer.material.mainTextureOffset = new Vector2(0,-su/10);
 				}
 				ifMouse = false;

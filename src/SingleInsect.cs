@@ -195,11 +195,11 @@ public class SingleInsect : InsectBase
 		// Members are spread evenly along the route. For example, index 2 of 5 starts at 0.4.
 		pathPercent = (float)nIndex / (float)nAmount;
 		Init(nType,nProfession);
-		path = Main.main.queueAndLocus.locuses[nLocusNO];
+		path = (Vector3[])Main.main.queueAndLocus.locuses[nLocusNO].Clone();
 		for(int i = 0; i < path.Length;i++)
 		{
-			// The shared locus array is written in place with this insect's height, so other users
-			// of the same locus see this Y.
+			// A copy of the shared locus takes this insect's height, so other users of the same
+			// locus keep their own Y.
 			path[i] = new Vector3(path[i].x,scale*0.1f,path[i].z);
 		}
 		die = false;

@@ -98,12 +98,13 @@ public class Spider : MonoBehaviour
         }
     }
     /// <summary>
-    /// Each call schedules its own cancel after 30 s, so an earlier call's cancel can end a later
-    /// call's double shot early.
+    /// Each call restarts the 30 s, so an earlier call's cancel cannot end a later call's double
+    /// shot early.
     /// </summary>
     public void SetDoubleLauch()
     {
         bDoubleLauch = true;
+        CancelInvoke("CancelDoubleLauch");
         Invoke("CancelDoubleLauch", 30.0f);
     }
     void CancelDoubleLauch()
@@ -438,6 +439,9 @@ public class Spider : MonoBehaviour
         {
             return;
         }
+        // A weapon at level 0 has no consume to bet against, as CheckCanLauch refuses it.
+        if (GameInfo.memberInfo.weapons[curWeapon].level == 0)
+            return;
         int [] steps = new int[4]{ 1, 5, 1, 1};
         if (change > 0)
         {

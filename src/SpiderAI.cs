@@ -224,9 +224,8 @@ public class SpiderAI : MonoBehaviour {
 		// has to match the eight labels and must not be 0.
 		iTween.RotateTo(gameObject, iTween.Hash("rotation",new Vector3(0,0, -3600 - target * (360/count)), "time", time-3,"easetype",iTween.EaseType.easeOutQuart,
 			"oncomplete","ShowRotateComplete"));
-		// With the default time of 4 this duration is negative; the wheel's ease-out uses time-3,
-		// which is one second.
-		iTween.RotateTo(rotate,iTween.Hash("rotation",new Vector3(0,0,1800), "time", time-5,"easetype",iTween.EaseType.easeOutQuart));
+		// The inner wheel eases out with the wheel, over time-3, one second with the default time of 4.
+		iTween.RotateTo(rotate,iTween.Hash("rotation",new Vector3(0,0,1800), "time", time-3,"easetype",iTween.EaseType.easeOutQuart));
 		
 		iTween.Stop(guangquan);
 		guangquan.renderer.material.color = new Color(0.5f,0.5f,0.5f,1f);

@@ -13,7 +13,7 @@ public class TexturePlay : MonoBehaviour {
 	public int index = 0;	//循环播放动画序号
 
 	void Awake(){
-		if(textures.Length<0 && testuresPath != null){
+		if(textures.Length==0 && testuresPath != null){
 			Object[] ot = Resources.LoadAll(testuresPath);
 			textures = new Texture2D[ot.Length];
 			for(int i=0;i<ot.Length;i++){

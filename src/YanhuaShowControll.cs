@@ -19,7 +19,7 @@ public class YanhuaShowControll : MonoBehaviour {
 			GameObject go = (GameObject)Instantiate(yanhua);
 			go.transform.parent = this.transform.parent;
 			go.transform.position = new Vector3(Random.Range(-250, 250), Random.Range(200, -150), 1);
-			float scalesize = Random.Range(-0.5f, 2);
+			float scalesize = Random.Range(0.5f, 2);
 			go.transform.localScale = new Vector3(scalesize,scalesize,1);
 			count --;
 			yield return new WaitForSeconds(0.1f);

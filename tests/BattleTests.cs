@@ -207,6 +207,10 @@ public class BattleTests : IDisposable
         Assert.Equal(5, GameObject.FindGameObjectsWithTag("Weapon").Length);
         game.Do("wait 1", "tap mainSpider", "tap mainSpider", "tap mainSpider");
         Assert.Equal(3, Tank.curWeaponCost);
+        // A weapon at level 0 keeps its bet.
+        GameInfo.memberInfo.weapons[0].level = 0;
+        game.Do("tap weaponPlus");
+        Assert.Equal(3, Tank.curWeaponCost);
     }
 
     [Fact]
@@ -252,6 +256,9 @@ public class BattleTests : IDisposable
 
         game.Do("key Menu", "wait 0.5");
         Assert.True(Active("pauseDialog(Clone)"));
+        // Closed over the pause dialog, the exit dialog leaves the battle paused.
+        game.Do("key Escape", "wait 0.1", "tap no", "wait 1");
+        Assert.Equal(Main.STATE.Pause, Main.main.gameState);
         game.Do("tap resume", "wait 0.5");
 
         GameInfo.memberInfo.gold = 777;
