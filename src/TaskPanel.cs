@@ -69,9 +69,8 @@ public class TaskPanel : MonoBehaviour {
     {
         insectMat.mainTexture = Main.main.texturesManager.insectsTexs[type, profession, insectTexNO];
         insectTexNO++;
-        // The z component holds this insect's frame count, and type*5+profession assumes 5
-        // professions per type.
-        if (insectTexNO >= Main.main.texturesManager.insectTexVec4[type*5+profession].z)
+        // The z component holds this insect's frame count.
+        if (insectTexNO >= Main.main.texturesManager.insectTexVec4[type*Main.INSECTS_PROFESSIONS_NUM+profession].z)
         {
             insectTexNO = 0;
         }

@@ -137,7 +137,7 @@ public class TexturesManager {
 
         // Dimensions are insect type 9 × profession 5 × frame 32; slots whose flag is zero or
         // skipped stay null.
-        insectsTexs = new Texture2D[9, 5, 32];
+        insectsTexs = new Texture2D[Main.INSECTS_TYPES_NUM, Main.INSECTS_PROFESSIONS_NUM, Main.INSECTS_TEXS_NUM];
 
         for (int i = 0; i < insectTypes.Length; )
         {
@@ -412,7 +412,7 @@ public class TexturesManager {
     /// </summary>
     private void CopyTexs(int type, int profession, int profession2)
     {
-        for (int i = 0; i < 32; i++)
+        for (int i = 0; i < Main.INSECTS_TEXS_NUM; i++)
         {
             insectsTexs[type, profession, i] = insectsTexs[type, profession2, i];
         }
@@ -424,7 +424,7 @@ public class TexturesManager {
     /// </summary>
     private void InitInsectsTexsHelper(int type, int profession, string path)
     {
-        for (int i = 0; i < 32; i++)
+        for (int i = 0; i < Main.INSECTS_TEXS_NUM; i++)
         {
             if (i < 10)
             {
@@ -455,13 +455,13 @@ public class TexturesManager {
 
     private void InitWeaponsTexs()
     {
-        weaponsTexs = new Texture2D[4, 8];
+        weaponsTexs = new Texture2D[Main.WEAPONS_TYPES_NUM, Main.WEAPONS_TEXS_NUM];
         // Weapons 1 and 3 both use "/c_000" under their own numbered folders.
         string[] paths = new string[] { "/b_000", "/c_000", "/a_000", "/c_000" };
 
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < Main.WEAPONS_TYPES_NUM; i++)
         {
-            for (int j = 0; j < 8; j++)
+            for (int j = 0; j < Main.WEAPONS_TEXS_NUM; j++)
             {
                 // Always true because j only reaches 7.
                 if (j < 10)

@@ -100,7 +100,7 @@ public class Weapon : MonoBehaviour {
 		
 		texNO++;
 		// Loops through 8 animation frames every 0.2 s.
-		if(texNO >= 8)
+		if(texNO >= Main.WEAPONS_TEXS_NUM)
 			texNO = 0;
 	}
 	
