@@ -73,8 +73,8 @@ public class Clock : MonoBehaviour {
 	{
 		if (Main.main.texturesManager != null)
 		{
-			timeShow1.mainTexture = (Texture)Main.main.texturesManager.timeNums[nTime/10];
-			timeShow0.mainTexture = (Texture)Main.main.texturesManager.timeNums[nTime%10];
+			timeShow1.mainTexture = Main.main.texturesManager.timeNums[nTime/10];
+			timeShow0.mainTexture = Main.main.texturesManager.timeNums[nTime%10];
 		}
 	}
 }

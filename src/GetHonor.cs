@@ -11,7 +11,7 @@ public class GetHonor : MonoBehaviour {
 		
 		if(Main.main.texturesManager != null)
 		{
-			transform.Find("ch2").renderer.material.mainTexture = (Texture)Main.main.texturesManager.honorsBig[Main.main.nextHonor];
+			transform.Find("ch2").renderer.material.mainTexture = Main.main.texturesManager.honorsBig[Main.main.nextHonor];
 		}
 		
 		// The award grows in over 3s, waits, then shrinks toward the top of the screen; Die runs

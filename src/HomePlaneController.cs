@@ -90,9 +90,8 @@ public class HomePlaneController : MonoBehaviour {
 			// For each prize i, zero scale hides either bug{i}lock or bug{i}unlock under the first
 			// achievement item, leaving the other shown.
 			for(int i=0;i<GameInfo.memberInfo.prizes.Count;i++){
-				Prize aaaa = GameInfo.memberInfo.prizes[i];
-				bool ss = aaaa.have;
-				if(ss){
+				Prize prize = GameInfo.memberInfo.prizes[i];
+				if(prize.have){
 					achScrollList.transform.GetChild(0).FindChild("bug"+i+"lock").localScale = new Vector3(0,0,1);
 				}else{
 					achScrollList.transform.GetChild(0).FindChild("bug"+i+"unlock").localScale = new Vector3(0,0,1);

@@ -72,8 +72,8 @@ public class Insects : MonoBehaviour {
 		members = new Transform[memberNum];
 		for (int i=0;i<memberNum;i++){
 			members[i] = Main.main.objectsStacks.PopStack(ObjectsStacks.STACKTYPE.newInsect).transform;
-			Vector3 one = Main.main.queueAndLocus.queuees[nQueue][i];
-			members[i].GetComponent<SingleInsect>().InitMember(transform,type,nProfession,i,one,nScale);
+			Vector3 position = Main.main.queueAndLocus.queuees[nQueue][i];
+			members[i].GetComponent<SingleInsect>().InitMember(transform,type,nProfession,i,position,nScale);
 			members[i].localRotation = Quaternion.Euler(0,0,0);
 		}
 		// Faces 5% along the path so the group starts aimed forward.

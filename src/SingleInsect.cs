@@ -193,7 +193,7 @@ public class SingleInsect : InsectBase
 		maxTime = nTime;
 		scale = nScale;
 		// Members are spread evenly along the route. For example, index 2 of 5 starts at 0.4.
-		pathPercent = (float)nIndex / (float)nAmount;
+		pathPercent = (float)nIndex / nAmount;
 		Init(nType,nProfession);
 		path = (Vector3[])Main.main.queueAndLocus.locuses[nLocusNO].Clone();
 		for(int i = 0; i < path.Length;i++)

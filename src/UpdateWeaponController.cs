@@ -70,8 +70,7 @@ public class UpdateWeaponController : MonoBehaviour
                     // Raising level first makes price[level] the same entry that was checked, so
                     // the amount charged equals the amount shown.
                     temp.level++;
-                    int sub = temp.price[temp.level];
-                    GameInfo.memberInfo.gold -= sub;
+                    GameInfo.memberInfo.gold -= temp.price[temp.level];
                     // Refreshes figures and button visibility for the new level before the gold
                     // label and popup.
                     InitUpdateWeapon();

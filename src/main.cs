@@ -182,7 +182,7 @@ public class Main : MonoBehaviour
             if(GameObject.Find("honorPanel"))
             {
                 nextHonor = 8;
-                GameObject.Find("honorPanel").gameObject.SetActiveRecursively(false);
+                GameObject.Find("honorPanel").SetActiveRecursively(false);
             }
         }
     }

@@ -43,7 +43,7 @@ public class ObjectsStacks : MonoBehaviour
 		
         for (int i = 0; i < stackNum; i++)
         {
-            allPrefabs[i] = (Object)Resources.Load("Prefabs/" + filesName[i]);
+            allPrefabs[i] = Resources.Load("Prefabs/" + filesName[i]);
             allStacks[i] = new Stack<GameObject>(stacksNum[i]);
             InitOneStack(allStacks[i], allPrefabs[i], stacksNum[i]);
         }
@@ -99,12 +99,10 @@ public class ObjectsStacks : MonoBehaviour
 	{
 	    // The labels follow the enum order and give a report such as ",i0,is2,...".
 	    string[] info = {",i", ",is", ",n", ",c", ",e", ",w", ",rs", ",ni", ",r", ",s", ",p"};
-		int[] stackExpandTimes = new int[allStacks.Length];
 		string result = string.Empty;
 		for(int i = 0; i < allStacks.Length; i++)
 		{
 		    result += info[i];
-		    stackExpandTimes[i] = this.stackExpandTimes[i];
 		    result += stackExpandTimes[i].ToString();
 		}
 		return result;
@@ -117,7 +115,7 @@ public class ObjectsStacks : MonoBehaviour
             foreach (GameObject item in one)
             {
                 // Only idle pooled objects are destroyed; objects in use are not tracked here.
-                Destroy((Object)item);    // with current scene
+                Destroy(item);    // with current scene
             }
 
             one.Clear();
