@@ -58,9 +58,9 @@ public class MainMenuController : MonoBehaviour {
 			InitMainMenu();
 		}
 		// Only buttons tagged Star keep their colliders.
-		foreach(UIButton aa in effectBtns){
-			if(aa.tag != "Star"){
-				aa.GetComponent<BoxCollider>().enabled = false;
+		foreach(UIButton effectBtn in effectBtns){
+			if(effectBtn.tag != "Star"){
+				effectBtn.GetComponent<BoxCollider>().enabled = false;
 			}
 		}
 	}
@@ -73,13 +73,13 @@ public class MainMenuController : MonoBehaviour {
 	}
 	
 	void InitMainMenu(){
-		foreach(UIButton cc in effectBtns){
-			if(cc.tag == "Star"){
-				cc.transform.position = new Vector3(cc.transform.position.x,-265,0);
+		foreach(UIButton effectBtn in effectBtns){
+			if(effectBtn.tag == "Star"){
+				effectBtn.transform.position = new Vector3(effectBtn.transform.position.x,-265,0);
 			}
 			// Toggling off and on resets each button's state.
-			cc.controlIsEnabled = false;
-			cc.controlIsEnabled = true;
+			effectBtn.controlIsEnabled = false;
+			effectBtn.controlIsEnabled = true;
 		}
 		// Stops any running tween on bg2 before restarting its drop from y 430 to 0.
 		iTween.Stop(bg2);
@@ -91,10 +91,10 @@ public class MainMenuController : MonoBehaviour {
 	IEnumerator effectBtnsShow(){
 		yield return false;
 		
-		foreach(UIButton aa in effectBtns){
-			if(aa.tag != "Star"){
-				aa.controlIsEnabled = false;
-				aa.controlIsEnabled = true;
+		foreach(UIButton effectBtn in effectBtns){
+			if(effectBtn.tag != "Star"){
+				effectBtn.controlIsEnabled = false;
+				effectBtn.controlIsEnabled = true;
 			}
 		}
 	}

@@ -23,13 +23,13 @@ public class NumberPulleyControl : MonoBehaviour {
 	/// 5, 0, 3 and hides slots 3 and 4. Inactive slots are skipped.
 	/// </summary>
 	public void InitNumbers(int num){
-		string aa = num.ToString();
+		string digits = num.ToString();
 		for(int i=0;i<numbers.Length;i++){	//总位数
-			if(aa.Length > i){	//分项目位数
+			if(digits.Length > i){	//分项目位数
 				if(numbers[i].active == true){
 					numbers[i].SendMessage("Hide",true);	//分类项行数显示
-					int nn = int.Parse(aa[aa.Length-1-i].ToString());	//i倒数第几位，aa.Length-1-i字符串数组倒数第几位
-					numbers[i].SendMessage("InitNumber",nn);
+					int digit = int.Parse(digits[digits.Length-1-i].ToString());	//i倒数第几位，digits.Length-1-i字符串数组倒数第几位
+					numbers[i].SendMessage("InitNumber",digit);
 				}
 			}else{
 				if(numbers[i].active == true){
@@ -44,14 +44,13 @@ public class NumberPulleyControl : MonoBehaviour {
 	/// 0042.
 	/// </summary>
 	public void InitNumbersTwo(int num){
-		string aa = num.ToString();
-		int tt = 0;
+		string digits = num.ToString();
 		for(int i=0;i<numbers.Length;i++){	//总位数
-			if(aa.Length > i){	//分项目位数
-				int nn = int.Parse(aa[aa.Length-1-i].ToString());	//i倒数第几位，aa.Length-1-i字符串数组倒数第几位
-				numbers[i].SendMessage("InitNumber",nn);
+			if(digits.Length > i){	//分项目位数
+				int digit = int.Parse(digits[digits.Length-1-i].ToString());	//i倒数第几位，digits.Length-1-i字符串数组倒数第几位
+				numbers[i].SendMessage("InitNumber",digit);
 			}else{
-				numbers[i].SendMessage("InitNumber",tt);
+				numbers[i].SendMessage("InitNumber",0);
 			}
 		}
 	}
@@ -62,13 +61,13 @@ public class NumberPulleyControl : MonoBehaviour {
 	public int GetNumbers(){
 		int result = 0;
 		for(int i=0;i<numbers.Length;i++){	//总位数
-			float rr = numbers[i].renderer.material.mainTextureOffset.y * 10;
-			int ff = (int)numbers[i].renderer.material.mainTextureOffset.y * 10;
-			int zz = (int)rr-ff;
-			if(zz<0){
-				zz = zz + 10;
+			float scaledOffset = numbers[i].renderer.material.mainTextureOffset.y * 10;
+			int wrapDigits = (int)numbers[i].renderer.material.mainTextureOffset.y * 10;
+			int digit = (int)scaledOffset-wrapDigits;
+			if(digit<0){
+				digit = digit + 10;
 			}
-			result = result+ (int)(zz * Mathf.Pow(10,i));
+			result = result+ (int)(digit * Mathf.Pow(10,i));
 		}
 		return Mathf.Abs(result);
 	}
@@ -78,19 +77,18 @@ public class NumberPulleyControl : MonoBehaviour {
 	/// slots roll to 0 and are then hidden.
 	/// </summary>
 	public void ChangeNumbersTwo(int num){
-		int tt = 0;
 		int curNum = GetNumbers()+num;
 		if(curNum <0){
 			curNum = 0;
 		}
-		string aa = curNum.ToString();
+		string digits = curNum.ToString();
 		for(int i=0;i<numbers.Length;i++){	//总位数
-			if(aa.Length > i){	//分项目位数
-				int nn = int.Parse(aa[aa.Length-1-i].ToString());	//i倒数第几位，aa.Length-1-i字符串数组倒数第几位
+			if(digits.Length > i){	//分项目位数
+				int digit = int.Parse(digits[digits.Length-1-i].ToString());	//i倒数第几位，digits.Length-1-i字符串数组倒数第几位
 				numbers[i].SendMessage("Hide",true);
-				numbers[i].SendMessage("ChangeNumberTwo",nn);
+				numbers[i].SendMessage("ChangeNumberTwo",digit);
 			}else{
-				numbers[i].SendMessage("ChangeNumberTwo",tt);
+				numbers[i].SendMessage("ChangeNumberTwo",0);
 				numbers[i].SendMessage("Hide",false);
 			}
 		}
@@ -105,9 +103,9 @@ public class NumberPulleyControl : MonoBehaviour {
 		if(curNum <0){
 			curNum = 0;
 		}
-		string aa = curNum.ToString();
+		string digits = curNum.ToString();
 		for(int i=0;i<numbers.Length;i++){	//总位数
-			if(aa.Length > i){
+			if(digits.Length > i){
 				numbers[i].SendMessage("Hide",true);
 			}else{
 				numbers[i].SendMessage("Hide",false);

@@ -15,7 +15,7 @@ public class SingleInsect : InsectBase
 	private bool die;			//昆虫死亡标志
 	private int bugNO;			//队伍中昆虫的序号
 	private bool isSqes;		//是否是队列，如果是队列则不需要随机变化速度
-	private int ran;
+	private int pulseScale;
 	private float r;
 	private int amount;			//队列的数量
 	private float turnZ;		//昆虫转身的z坐标位置
@@ -64,14 +64,14 @@ public class SingleInsect : InsectBase
 			}
 			transform.localScale = new Vector3(scale,1,scale);
 			setScale();
-			iTween.ScaleTo(gameObject,iTween.Hash("scale",new Vector3(ran,1,ran),"time",time,"easetype",iTween.EaseType.easeInOutSine,"looptype",iTween.LoopType.pingPong));
+			iTween.ScaleTo(gameObject,iTween.Hash("scale",new Vector3(pulseScale,1,pulseScale),"time",time,"easetype",iTween.EaseType.easeInOutSine,"looptype",iTween.LoopType.pingPong));
 			break;
 		case 1:
 			iTween.Stop(gameObject);
 			transform.localScale = new Vector3(scale,1,scale);
 			initStart();
 			setScale();
-			iTween.ScaleTo(gameObject,iTween.Hash("scale",new Vector3(ran,1,ran),"time",time,"easetype",iTween.EaseType.easeInOutSine,"looptype",iTween.LoopType.pingPong));
+			iTween.ScaleTo(gameObject,iTween.Hash("scale",new Vector3(pulseScale,1,pulseScale),"time",time,"easetype",iTween.EaseType.easeInOutSine,"looptype",iTween.LoopType.pingPong));
 			StartCoroutine("PiaoMove");
 			break;
 		case 2:
@@ -80,7 +80,7 @@ public class SingleInsect : InsectBase
 			initStart();
 			StartCoroutine("TLMove");
 			setScale();
-			iTween.ScaleTo(gameObject,iTween.Hash("scale",new Vector3(ran,1,ran),"time",time,"easetype",iTween.EaseType.easeInOutSine,"looptype",iTween.LoopType.pingPong));
+			iTween.ScaleTo(gameObject,iTween.Hash("scale",new Vector3(pulseScale,1,pulseScale),"time",time,"easetype",iTween.EaseType.easeInOutSine,"looptype",iTween.LoopType.pingPong));
 			break;
 		case 3:
 			iTween.Stop(gameObject);
@@ -88,7 +88,7 @@ public class SingleInsect : InsectBase
 			initStart();
 			StartCoroutine("DJXMove");
 			setScale();
-			iTween.ScaleTo(gameObject,iTween.Hash("scale",new Vector3(ran,1,ran),"time",time,"easetype",iTween.EaseType.easeInOutSine,"looptype",iTween.LoopType.pingPong));
+			iTween.ScaleTo(gameObject,iTween.Hash("scale",new Vector3(pulseScale,1,pulseScale),"time",time,"easetype",iTween.EaseType.easeInOutSine,"looptype",iTween.LoopType.pingPong));
 			break;
 		case 4:
 			iTween.Stop(gameObject);
@@ -96,7 +96,7 @@ public class SingleInsect : InsectBase
 			initStart();
 			StartCoroutine("ButterflyMove");
 			setScale();
-			iTween.ScaleTo(gameObject,iTween.Hash("scale",new Vector3(ran,1,ran),"time",time,"easetype",iTween.EaseType.easeInOutSine,"looptype",iTween.LoopType.pingPong));
+			iTween.ScaleTo(gameObject,iTween.Hash("scale",new Vector3(pulseScale,1,pulseScale),"time",time,"easetype",iTween.EaseType.easeInOutSine,"looptype",iTween.LoopType.pingPong));
 			break;
 		case 5:		//蚂蚁的飞行动作全部为地上
 			switch(profession)
@@ -115,7 +115,7 @@ public class SingleInsect : InsectBase
 				initStart();
 				StartCoroutine("MaoMagicMove");
 				setScale();
-				iTween.ScaleTo(gameObject,iTween.Hash("scale",new Vector3(ran,1,ran),"time",time,"easetype",iTween.EaseType.easeInOutSine,"looptype",iTween.LoopType.pingPong));
+				iTween.ScaleTo(gameObject,iTween.Hash("scale",new Vector3(pulseScale,1,pulseScale),"time",time,"easetype",iTween.EaseType.easeInOutSine,"looptype",iTween.LoopType.pingPong));
 				break;
 			case 3:
 				iTween.Stop(gameObject);
@@ -123,7 +123,7 @@ public class SingleInsect : InsectBase
 				initStart();
 				StartCoroutine("MaoWarMove");
 				setScale();
-				iTween.ScaleTo(gameObject,iTween.Hash("scale",new Vector3(ran,1,ran),"time",time,"easetype",iTween.EaseType.easeInOutSine,"looptype",iTween.LoopType.pingPong));
+				iTween.ScaleTo(gameObject,iTween.Hash("scale",new Vector3(pulseScale,1,pulseScale),"time",time,"easetype",iTween.EaseType.easeInOutSine,"looptype",iTween.LoopType.pingPong));
 				break;
 			}
 			break;
@@ -147,7 +147,7 @@ public class SingleInsect : InsectBase
 				initStart();
 				StartCoroutine("XieziMove");
 				setScale();
-				iTween.ScaleTo(gameObject,iTween.Hash("scale",new Vector3(ran,1,ran),"time",time,"easetype",iTween.EaseType.easeInOutSine,"looptype",iTween.LoopType.pingPong));
+				iTween.ScaleTo(gameObject,iTween.Hash("scale",new Vector3(pulseScale,1,pulseScale),"time",time,"easetype",iTween.EaseType.easeInOutSine,"looptype",iTween.LoopType.pingPong));
 				break;
 			}
 			break;
@@ -203,17 +203,17 @@ public class SingleInsect : InsectBase
 			path[i] = new Vector3(path[i].x,scale*0.1f,path[i].z);
 		}
 		die = false;
-		Vector3[] a = new Vector3[2];
-		a[0] = getMemberPosition(iTween.PointOnPath(path,pathPercent));
-		transform.position = a[0];
-		a[1] = iTween.PointOnPath(path,pathPercent);
+		Vector3[] flyInPath = new Vector3[2];
+		flyInPath[0] = getMemberPosition(iTween.PointOnPath(path,pathPercent));
+		transform.position = flyInPath[0];
+		flyInPath[1] = iTween.PointOnPath(path,pathPercent);
 		PlayAnim(nFrame0, nFrame1, 0.1f);
 		transform.localScale = new Vector3(nScale,1,nScale);
 		
 		// The member flies in from the nearest off-screen corner to its place on the route. Only
 		// when that move completes does SetMember switch it to NewMember, which lets
 		// UpdatePerFrame start moving it.
-		iTween.MoveTo(gameObject,iTween.Hash("path",a,"orienttopath",true,"looktarget",a[1],"time",2f,"oncomplete","SetMember"));
+		iTween.MoveTo(gameObject,iTween.Hash("path",flyInPath,"orienttopath",true,"looktarget",flyInPath[1],"time",2f,"oncomplete","SetMember"));
 	}
 
 	//动作待机群落中的昆虫的初始化
@@ -238,10 +238,10 @@ public class SingleInsect : InsectBase
 		turnZ = Random.Range(-30,10);
 		Init(nType,nProfession);
 		//设置奖励
-		int [] a = new int[5]{60,100,140,200,300};
+		int [] awards = new int[5]{60,100,140,200,300};
 		// currentLevel must be between 1 and 5, otherwise the index goes out of range. For
 		// example, level 3 gives an award of 140.
-		award = a[Main.main.currentLevel - 1];
+		award = awards[Main.main.currentLevel - 1];
 		isSpecial = true;
 		AddLeaderLight();
 		scale = nScale;
@@ -255,10 +255,10 @@ public class SingleInsect : InsectBase
 	
 	void AddLeaderLight()
 	{
-		GameObject a = (GameObject)Instantiate(Resources.Load("Prefabs/leaderLight"));
-		a.transform.parent = transform;
-		a.transform.localPosition = -Vector3.up;
-		a.transform.localScale = new Vector3(1.5f,1,1.5f);
+		GameObject leaderLight = (GameObject)Instantiate(Resources.Load("Prefabs/leaderLight"));
+		leaderLight.transform.parent = transform;
+		leaderLight.transform.localPosition = -Vector3.up;
+		leaderLight.transform.localScale = new Vector3(1.5f,1,1.5f);
 	}
 	
 	//爬坡昆虫的初始化
@@ -365,13 +365,13 @@ public class SingleInsect : InsectBase
 	
 	void PathOffset()
 	{
-		int a = 10;
+		int laneSpacing = 10;
 		for(int i = 0; i < path.Length; i++)
 		{
 			if(bugNO % 2 == 0)
-				thePath[i] = new Vector3(thePath[i].x,thePath[i].y,thePath[i].z - a * bugNO);
+				thePath[i] = new Vector3(thePath[i].x,thePath[i].y,thePath[i].z - laneSpacing * bugNO);
 			else
-				thePath[i] = new Vector3(thePath[i].x,thePath[i].y,thePath[i].z + a * bugNO);
+				thePath[i] = new Vector3(thePath[i].x,thePath[i].y,thePath[i].z + laneSpacing * bugNO);
 		}
 	}
 	//普通昆虫对象初始化
@@ -434,8 +434,8 @@ public class SingleInsect : InsectBase
 				// Truncating playTime to whole seconds means a new acc is drawn on every frame
 				// during even seconds (0–1, 2–3, …) and kept unchanged through odd seconds.
 				// Members with a higher bugNO draw from a faster range.
-				int percent = (int)playTime;
-				if(percent%2==0)
+				int wholeSeconds = (int)playTime;
+				if(wholeSeconds%2==0)
 				{
 					if(bugNO<=1)
 						acc = Random.Range(0.3f,1.0f);
@@ -1057,10 +1057,10 @@ public class SingleInsect : InsectBase
 	void FlySingleQuit()
 	{
 		insectState = INSECT_STATE.CLEAR;
-		Vector3[] a = new Vector3[2];
-		a[0] = transform.position;
-		a[1] = getPosition(a[0]);
-		iTween.MoveTo(gameObject,iTween.Hash("path",a,"orienttopath",true,"time",1f,"oncomplete","QuitAll"));
+		Vector3[] quitPath = new Vector3[2];
+		quitPath[0] = transform.position;
+		quitPath[1] = getPosition(quitPath[0]);
+		iTween.MoveTo(gameObject,iTween.Hash("path",quitPath,"orienttopath",true,"time",1f,"oncomplete","QuitAll"));
 	}
 	
 	//改变昆虫加速的状态
@@ -1497,19 +1497,19 @@ public class SingleInsect : InsectBase
 	//获得进入的随机大小
 	void setScale()
 	{
-		ran = 0;
+		pulseScale = 0;
 		r = Random.Range(0f,1f);
 		// This gives a 50% chance of −2, 20% of −4, 20% of +2 and 10% of +4 relative to scale,
 		// used as the pulse target for the ping-pong ScaleTo. For example, scale 10 pulses toward
 		// 8, 6, 12 or 14.
 		if(r<0.5)
-			ran = scale - 2;
+			pulseScale = scale - 2;
 		else if(r>=0.5 && r<0.7)
-			ran = scale - 4;
+			pulseScale = scale - 4;
 		else if(r>=0.7 && r<0.9)
-			ran = scale + 2;
+			pulseScale = scale + 2;
 		else if(r>=0.9)
-			ran = scale + 4;
+			pulseScale = scale + 4;
 	}
 	
 	//压入物仓栈
