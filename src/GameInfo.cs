@@ -285,48 +285,48 @@ public class GameInfo : MonoBehaviour
         // 8 trophies, one for each prizesScore entry.
         for (int j = 0; j < 8; j++)
         {
-            Prize prise = new Prize();
-            prise.name = "Prize" + j;
-            prise.have = false;
-            Prizes.Add(prise);
+            Prize prize = new Prize();
+            prize.name = "Prize" + j;
+            prize.have = false;
+            Prizes.Add(prize);
         }
         memberInfo.prizes = Prizes;
 
         // Level prices rise from 0 to 20000. Only level 0 starts unlocked, which
         // ReturnUnlockScenesCount depends on.
-        string[] senceNames = { "Corn", "Wheat", "Bean", "Potato", "Grape" };
+        string[] sceneNames = { "Corn", "Wheat", "Bean", "Potato", "Grape" };
 
         List<GameScene> scenes = new List<GameScene>();
         GameScene p1 = new GameScene();
-        p1.name = senceNames[0];
+        p1.name = sceneNames[0];
         p1.price = 0;
         p1.have = true;
         p1.spiderMaxMultiple = 15;
         scenes.Add(p1);
 
         GameScene p2 = new GameScene();
-        p2.name = senceNames[1];
+        p2.name = sceneNames[1];
         p2.price = 2000;
         p2.have = false;
         p2.spiderMaxMultiple = 25;
         scenes.Add(p2);
 
         GameScene p3 = new GameScene();
-        p3.name = senceNames[2];
+        p3.name = sceneNames[2];
         p3.price = 5000;
         p3.have = false;
         p3.spiderMaxMultiple = 32;
         scenes.Add(p3);
 
         GameScene p4 = new GameScene();
-        p4.name = senceNames[3];
+        p4.name = sceneNames[3];
         p4.price = 10000;
         p4.have = false;
         p4.spiderMaxMultiple = 40;
         scenes.Add(p4);
 
         GameScene p5 = new GameScene();
-        p5.name = senceNames[4];
+        p5.name = sceneNames[4];
         p5.price = 20000;
         p5.have = false;
         p5.spiderMaxMultiple = 80;
@@ -1090,28 +1090,28 @@ public class GameUtils
         }
 
         int nGoldTicks = nNum / 5;
-        int nNum0 = nNum % 10;
-        int nNum1 = 0;
+        int nLastDigit = nNum % 10;
+        int nBigCount = 0;
 
         // Drops at most 5 coin sprites at scale 32 (one per 5 coins) and at most 5 at scale 16
         // (from the last digit). For nNum 37 that is 5 large and 5 small; for nNum 20 it is 4
         // large and 0 small. The sprites only show the award and never add to gold.
-        while (nNum1 < (nGoldTicks < 5 ? nGoldTicks : 5))
+        while (nBigCount < (nGoldTicks < 5 ? nGoldTicks : 5))
         {
-            GameObject gG0 = Main.main.objectsStacks.PopStack(ObjectsStacks.STACKTYPE.coin);
-            gG0.transform.position = new Vector3(position.x + UnityEngine.Random.Range(-5, 5), 0, position.z + UnityEngine.Random.Range(-3, 3));
-            gG0.transform.GetChild(0).GetComponent<Coin>().Init(0, 32f);
-            gG0.layer = nLayer;
-            nNum1++;
+            GameObject coin = Main.main.objectsStacks.PopStack(ObjectsStacks.STACKTYPE.coin);
+            coin.transform.position = new Vector3(position.x + UnityEngine.Random.Range(-5, 5), 0, position.z + UnityEngine.Random.Range(-3, 3));
+            coin.transform.GetChild(0).GetComponent<Coin>().Init(0, 32f);
+            coin.layer = nLayer;
+            nBigCount++;
         }
-        int nNum2 = 0;
-        while (nNum2 < (nNum0 < 5 ? nNum0 : 5))
+        int nSmallCount = 0;
+        while (nSmallCount < (nLastDigit < 5 ? nLastDigit : 5))
         {
-            GameObject gG1 = Main.main.objectsStacks.PopStack(ObjectsStacks.STACKTYPE.coin);
-            gG1.transform.position = new Vector3(position.x + UnityEngine.Random.Range(-5, 5), 0, position.z + UnityEngine.Random.Range(-3, 3));
-            gG1.transform.GetChild(0).GetComponent<Coin>().Init(0, 16f);
-            gG1.layer = nLayer;
-            nNum2++;
+            GameObject coin = Main.main.objectsStacks.PopStack(ObjectsStacks.STACKTYPE.coin);
+            coin.transform.position = new Vector3(position.x + UnityEngine.Random.Range(-5, 5), 0, position.z + UnityEngine.Random.Range(-3, 3));
+            coin.transform.GetChild(0).GetComponent<Coin>().Init(0, 16f);
+            coin.layer = nLayer;
+            nSmallCount++;
         }
     }
 
@@ -1125,8 +1125,8 @@ public class GameUtils
     /// <param name="BSmall"></param>
     public void MakeRaisingNums(Vector3 position, int nBase, int Rate, int nLayer, bool BSmall)
     {
-        GameObject gG = Main.main.objectsStacks.PopStack(ObjectsStacks.STACKTYPE.raisingNums);
-        gG.GetComponent<RaisingNums>().Init(position, nBase, Rate, nLayer, BSmall);
+        GameObject raisingNums = Main.main.objectsStacks.PopStack(ObjectsStacks.STACKTYPE.raisingNums);
+        raisingNums.GetComponent<RaisingNums>().Init(position, nBase, Rate, nLayer, BSmall);
     }
 
     public bool CheckParentDie(Transform tParent, int ilastNum)

@@ -10,8 +10,8 @@ public class GoldBox : AnimObject {
 	
 	//Param
 	public int coinValue; 
-	int precentCoin;//一个coin值几个coin
-	int co;//co是落几个
+	int valuePerCoin;//一个coin值几个coin
+	int droppedValue;//已落下的总值
 	float repeatTime;//降落时间间隔
 	
 	// Use this for initialization
@@ -51,19 +51,19 @@ public class GoldBox : AnimObject {
 		if(coinValue >= 120 && coinValue < 1000)
 		{
 			goldTime = (coinValue+1640)/176f;
-			precentCoin = (int)(coinValue/(goldTime*12));
+			valuePerCoin = (int)(coinValue/(goldTime*12));
 			repeatTime = 0.34f;//时间空隙
 		}
 		else if(coinValue >= 1000 && coinValue < 5000)
 		{
 			goldTime = (coinValue+11000)/800f;
-			precentCoin = (int)(coinValue/(goldTime*20));
+			valuePerCoin = (int)(coinValue/(goldTime*20));
 			repeatTime = 0.2f;
 		}
 		else if(coinValue >= 5000)
 		{
 			goldTime = (coinValue+15000)/1000f;
-			precentCoin = (int)(coinValue/(goldTime*20));
+			valuePerCoin = (int)(coinValue/(goldTime*20));
 			repeatTime = 0.2f;
 		}
 		
@@ -79,41 +79,41 @@ public class GoldBox : AnimObject {
 				InvokeRepeating("FallCoins",0,repeatTime);
 				
 				int x = 0;
-				float t = 0;
-				int tt, result;
+				float moveTime = 0;
+				int absX, result;
 				// Picks a random x in -110..110, with time set by distance at 0.028s per unit. The
 				// two LoopMove methods call each other because iTween oncomplete can start a new
 				// tween on the next one.
 				if(transform.position.x < 0)
 				{
-					tt =  (int)(Mathf.Abs(this.transform.position.x));
-					x = Random.Range((tt-110), 110);
+					absX =  (int)(Mathf.Abs(this.transform.position.x));
+					x = Random.Range((absX-110), 110);
 					if(x<0)
 					{
-						result = Mathf.Abs(Mathf.Abs(x)-tt);
+						result = Mathf.Abs(Mathf.Abs(x)-absX);
 					}
 					else
 					{
-						result = 110+tt;
+						result = 110+absX;
 					}
 				}
 				else
 				{
-					tt = (int)(transform.position.x);
-					x = Random.Range(-110, 110-tt);
+					absX = (int)(transform.position.x);
+					x = Random.Range(-110, 110-absX);
 					if(x<0)
 					{
-						result = Mathf.Abs(x)+tt;
+						result = Mathf.Abs(x)+absX;
 					}
 					else
 					{
-						result = Mathf.Abs(x-tt);
+						result = Mathf.Abs(x-absX);
 					}
 				}
 				
-				t = (result)*0.028f;
+				moveTime = (result)*0.028f;
 				
-				iTween.MoveTo(gameObject,iTween.Hash("position",new Vector3(x, 36, 74),"time",t,"easetype",iTween.EaseType.linear,"oncomplete", "LoopMove"));
+				iTween.MoveTo(gameObject,iTween.Hash("position",new Vector3(x, 36, 74),"time",moveTime,"easetype",iTween.EaseType.linear,"oncomplete", "LoopMove"));
 				break;
 			case 1:
 				animTime = 0.2f;
@@ -217,72 +217,72 @@ public class GoldBox : AnimObject {
 	void LoopMove()
 	{
 		int x = 0;
-		int t, result;
-		float ti = 0;
+		int absX, result;
+		float moveTime = 0;
 		if(transform.position.x < 0)
 		{
-			t =  (int)(Mathf.Abs(this.transform.position.x));
-			x = Random.Range((t-110), 110);
+			absX =  (int)(Mathf.Abs(this.transform.position.x));
+			x = Random.Range((absX-110), 110);
 			if(x<0)
 			{
-				result = Mathf.Abs(Mathf.Abs(x)-t);
+				result = Mathf.Abs(Mathf.Abs(x)-absX);
 			}
 			else
 			{
-				result = 110+t;
+				result = 110+absX;
 			}
 		}
 		else
 		{
-			t = (int)(transform.position.x);
-			x = Random.Range(-110, 110-t);
+			absX = (int)(transform.position.x);
+			x = Random.Range(-110, 110-absX);
 			if(x<0)
 			{
-				result = Mathf.Abs(x)+t;
+				result = Mathf.Abs(x)+absX;
 			}
 			else
 			{
-				result = Mathf.Abs(x-t);
+				result = Mathf.Abs(x-absX);
 			}
 		}
-		ti = (result)*0.028f; 
-		iTween.MoveTo(gameObject,iTween.Hash("position",new Vector3(x, 36, 74),"time",ti,"easetype",iTween.EaseType.linear,"oncomplete", "LoopMove2"));
+		moveTime = (result)*0.028f; 
+		iTween.MoveTo(gameObject,iTween.Hash("position",new Vector3(x, 36, 74),"time",moveTime,"easetype",iTween.EaseType.linear,"oncomplete", "LoopMove2"));
 	}
 	
 	void LoopMove2()
 	{
 		int x = 0;
-		int t, result;
-		float ti = 0;
+		int absX, result;
+		float moveTime = 0;
 		if(transform.position.x < 0)
 		{
-			t =  (int)(Mathf.Abs(this.transform.position.x));
-			x = Random.Range((t-110), 110);
+			absX =  (int)(Mathf.Abs(this.transform.position.x));
+			x = Random.Range((absX-110), 110);
 			if(x<0)
 			{
-				result = Mathf.Abs(Mathf.Abs(x)-t);
+				result = Mathf.Abs(Mathf.Abs(x)-absX);
 			}
 			else
 			{
-				result = 110+t;
+				result = 110+absX;
 			}
 		}
 		else
 		{
-			t = (int)(transform.position.x);
-			x = Random.Range(-110, 110-t);
+			absX = (int)(transform.position.x);
+			x = Random.Range(-110, 110-absX);
 			if(x<0)
 			{
-				result = Mathf.Abs(x)+t;
+				result = Mathf.Abs(x)+absX;
 			}
 			else
 			{
-				result = Mathf.Abs(x-t);
+				result = Mathf.Abs(x-absX);
 			}
 		}
 		
-		ti = (result)*0.028f;
-		iTween.MoveTo(gameObject,iTween.Hash("position",new Vector3(x, 36, 74),"time",ti,"easetype",iTween.EaseType.linear,"oncomplete", "LoopMove"));
+		moveTime = (result)*0.028f;
+		iTween.MoveTo(gameObject,iTween.Hash("position",new Vector3(x, 36, 74),"time",moveTime,"easetype",iTween.EaseType.linear,"oncomplete", "LoopMove"));
 	}
 	
 	void FallCoins()
@@ -296,9 +296,9 @@ public class GoldBox : AnimObject {
 		{
 			GameObject goldCoin = Main.main.objectsStacks.PopStack(ObjectsStacks.STACKTYPE.coin);
 			goldCoin.transform.position = new Vector3(transform.position.x+Random.Range(-20,20),0,transform.position.z+Random.Range(-10,10)); 
-			goldCoin.transform.GetChild(0).GetComponent<Coin>().InitValue(16,precentCoin);
-			// co keeps the total value dropped so far.
-			co+=precentCoin;	
+			goldCoin.transform.GetChild(0).GetComponent<Coin>().InitValue(16,valuePerCoin);
+			// droppedValue keeps the total value dropped so far.
+			droppedValue+=valuePerCoin;	
 		}
 	}
 	

@@ -20,9 +20,9 @@ public class GoldManager
 		GameInfo.memberInfo.gold = 500;
 	}
 
-	public bool Bet (int fValue, InsectBase insect, bool bKill)
+	public bool Bet (int nValue, InsectBase insect, bool bKill)
 	{
-		if (fValue > 0) {
+		if (nValue > 0) {
 			// Odds scale inversely with the bug's reward; e.g. rate 1.2 against award 5 hits 24%
 			// of the time. Integer award promotes to float, so an award of 0 gives infinity and
 			// every shot hits.
@@ -36,8 +36,8 @@ public class GoldManager
 				// Super weapon trades damage for odds by halving the value and doubling the chance
 				// until the chance passes 0.5 or the value reaches 1; e.g. 8 at 0.2 becomes 4 at
 				// 0.4, then 2 at 0.8.
-				while (fValue > 1 && fRate <= 0.5f) {
-					fValue /= 2;
+				while (nValue > 1 && fRate <= 0.5f) {
+					nValue /= 2;
 					fRate *= 2;
 				}
 				if (insect.isSpecial) {
@@ -48,7 +48,7 @@ public class GoldManager
 			}
 			if (fRand < fRate) {
 				if (bKill) {
-					Kill (fValue, insect);
+					Kill (nValue, insect);
 				}
 				return true;
 			} else {
@@ -58,19 +58,19 @@ public class GoldManager
 		return false;
 	}
 
-	public void Kill (int fValue, InsectBase insect)
+	public void Kill (int nValue, InsectBase insect)
 	{
 		// On level 5 outside the tutorial, a 2- or 5-award bug has a 5% chance to start a line
 		// chain instead of being hit directly, but only when no chain is being connected.
 		if (Main.main.currentLevel == 5 && Main.main.helpState == -1) {
 			if (insect.award == 2 || insect.award == 5) {
 				if (LineHalo.tryingConnected == 0 && Random.value < 0.05f) {
-					LineHalo.CreateLineNode (fValue, insect);
+					LineHalo.CreateLineNode (nValue, insect);
 					return;
 				}
 			}
 		}
-		insect.Attacked (fValue);
+		insect.Attacked (nValue);
 	}
 
 	float GetAddRate ()

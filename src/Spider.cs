@@ -300,20 +300,20 @@ public class Spider : MonoBehaviour
     /// </summary>
     void LauchSuperWeapon( Vector3 mouse2WorldPos )
     {
-        int [] nets = new int[5] { 100, 200, 400, 800, 1600 };
+        int [] levelPowers = new int[5] { 100, 200, 400, 800, 1600 };
         if (Random.value < 0.5f )
         {
             for (int i = 0; i < 10; i++)
             {
                 GameObject net = Main.main.objectsStacks.PopStack(ObjectsStacks.STACKTYPE.net);
-                net.GetComponent<Net>().Init(nets[Main.main.currentLevel - 1] / 2, new Vector3(Random.Range(-100, 100), 0f, Random.Range(-50, 50)), true);
+                net.GetComponent<Net>().Init(levelPowers[Main.main.currentLevel - 1] / 2, new Vector3(Random.Range(-100, 100), 0f, Random.Range(-50, 50)), true);
             }
             Invoke("ResetSuperWeapon", 0.5f);
         }
         else
         {
             GameObject lazer = Instantiate(Resources.Load("Prefabs/lazerP")) as GameObject;            
-            lazer.GetComponent<Lazer>().Init(mouse2WorldPos, nets[Main.main.currentLevel - 1]);
+            lazer.GetComponent<Lazer>().Init(mouse2WorldPos, levelPowers[Main.main.currentLevel - 1]);
             Invoke("ResetSuperWeapon", 2.0f);
         }
     }
@@ -510,28 +510,28 @@ public class Spider : MonoBehaviour
         {
             return;
         }
-        int nTmp = bAddone ? 1 : 0;
-        if (curWeaponCost + nTmp > 9)
+        int nPending = bAddone ? 1 : 0;
+        if (curWeaponCost + nPending > 9)
         {
             GameObject.Find("helpTipsNum0").renderer.enabled = true;
-            GameObject.Find("helpTipsNum0").renderer.material.mainTextureOffset = new Vector2(0.0f, (curWeaponCost + nTmp) / 10 / 10.0f);
+            GameObject.Find("helpTipsNum0").renderer.material.mainTextureOffset = new Vector2(0.0f, (curWeaponCost + nPending) / 10 / 10.0f);
         }
         else
         {
             GameObject.Find("helpTipsNum0").renderer.enabled = false;
         }
-        GameObject.Find("helpTipsNum1").renderer.material.mainTextureOffset = new Vector2(0.0f, (curWeaponCost + nTmp) % 10 / 10.0f);
+        GameObject.Find("helpTipsNum1").renderer.material.mainTextureOffset = new Vector2(0.0f, (curWeaponCost + nPending) % 10 / 10.0f);
 
-        if (2 * (curWeaponCost + nTmp) > 9)
+        if (2 * (curWeaponCost + nPending) > 9)
         {
             GameObject.Find("helpTipsNum2").renderer.enabled = true;
-            GameObject.Find("helpTipsNum2").renderer.material.mainTextureOffset = new Vector2(0.0f, 2 * (curWeaponCost + nTmp) / 10 / 10.0f);
+            GameObject.Find("helpTipsNum2").renderer.material.mainTextureOffset = new Vector2(0.0f, 2 * (curWeaponCost + nPending) / 10 / 10.0f);
         }
         else
         {
             GameObject.Find("helpTipsNum2").renderer.enabled = false;
         }
-        GameObject.Find("helpTipsNum3").renderer.material.mainTextureOffset = new Vector2(0.0f, 2 * (curWeaponCost + nTmp) % 10 / 10.0f);
+        GameObject.Find("helpTipsNum3").renderer.material.mainTextureOffset = new Vector2(0.0f, 2 * (curWeaponCost + nPending) % 10 / 10.0f);
     }
 
     void ShowCostChangeTips(int change)

@@ -79,19 +79,19 @@ public class TexturesManager {
     /// Frames are suffixed with a two-digit index: with path "Net/Net0" and 3 frames it loads
     /// Net000, Net001, Net002. From index 10 the suffix is the plain number.
     /// </summary>
-    private void MyLoad(int array, int texsNum, string path)
+    private void MyLoad(int slot, int texsNum, string path)
     {
-        multiTexs[array] = new Texture2D[texsNum];
+        multiTexs[slot] = new Texture2D[texsNum];
 
         for (int i = 0; i < texsNum; i++)
         {
             if (i < 10)
             {
-                multiTexs[array][i] = (Texture2D)Resources.Load(path + "0" + i);
+                multiTexs[slot][i] = (Texture2D)Resources.Load(path + "0" + i);
             }
             else
             {
-                multiTexs[array][i] = (Texture2D)Resources.Load(path + i);
+                multiTexs[slot][i] = (Texture2D)Resources.Load(path + i);
             }
         }
     }
@@ -99,21 +99,21 @@ public class TexturesManager {
     private void InitBackgrounds()
     {
         // Zero-based level index, so level 1 loads Background/bg00.
-        int currentLevel = Main.main.currentLevel - 1;
+        int levelIndex = Main.main.currentLevel - 1;
 
-        if (currentLevel == 2)
+        if (levelIndex == 2)
         {
             MyLoad(8, 15, "Background/fall/pub_000");
         }
 
-        bg = (Texture2D)Resources.Load("Background/bg0" + currentLevel);
+        bg = (Texture2D)Resources.Load("Background/bg0" + levelIndex);
         GameObject.Find("bg").renderer.material.mainTexture = bg;
 
         // Zero-based level 4 has no foreground layer, so the layer object is hidden instead of
         // textured.
-        if (currentLevel != 4)
+        if (levelIndex != 4)
         {
-            bgFore = (Texture2D)Resources.Load("Background/bg0" + currentLevel + "0");
+            bgFore = (Texture2D)Resources.Load("Background/bg0" + levelIndex + "0");
             GameObject.Find("bgLayer0").renderer.material.mainTexture = bgFore;
         }
         else
