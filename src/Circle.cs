@@ -19,8 +19,8 @@ public class Circle : MonoBehaviour {
 	void Update () {
 		// The radius swings from minScale to minScale+maxScale, which is 1x to 2.5x the host's
 		// scale.
-		float radio = Mathf.PingPong(Time.time*40f,maxScale)+minScale;
-		this.transform.localScale = new Vector3(radio,1,radio);
+		float radius = Mathf.PingPong(Time.time*40f,maxScale)+minScale;
+		this.transform.localScale = new Vector3(radius,1,radius);
 		// bDying stops a second fade from starting while the first is still running.
 		if (!bDying && host.bAttacked)
 		{

@@ -24,7 +24,7 @@ public class GoldBoxTips : MonoBehaviour {
 		// 0.5s in, well before the 2s wait ends.
 		iTween.MoveTo(gameObject,iTween.Hash("position",path[0],"path",path,"easetype",iTween.EaseType.easeInCubic,"time",0.5f,"oncomplete","toShake"));
 		yield return new WaitForSeconds(2);
-		fakeDown();
+		fadeDown();
 		changeBgUp();
 		yield return new WaitForSeconds(1);
 		fallCoins();
@@ -47,7 +47,7 @@ public class GoldBoxTips : MonoBehaviour {
 		iTween.ShakePosition(Camera.mainCamera.gameObject,iTween.Hash("amount",new Vector3(2,1,2),"time",1,"easetype",iTween.EaseType.easeInOutCubic));
 		if (Main.main.soundManager!=null) Main.main.soundManager.SwitchMuchCoinBG();
 	}
-	private void fakeDown(){
+	private void fadeDown(){
 		iTween.FadeTo(gameObject,0,1);
 	}
 	/// <summary>

@@ -19,8 +19,8 @@ public class LineHalo : AnimObject
 		// nets.
 		cInsectWith.bPause=cInsectWith.bLined=true;
 		
-		GameObject prefab = Instantiate(Resources.Load("Prefabs/lineHalo")) as GameObject;
-		prefab.GetComponent<LineHalo>().Init(nRate, cInsectWith);
+		GameObject clone = Instantiate(Resources.Load("Prefabs/lineHalo")) as GameObject;
+		clone.GetComponent<LineHalo>().Init(nRate, cInsectWith);
 	}
 	
 	public static void DestroyAll()
@@ -111,9 +111,9 @@ public class LineHalo : AnimObject
 	{
 		if(ConnectAnother())
 		{
-			GameObject prefab = Instantiate(Resources.Load("Prefabs/lineLazer")) as GameObject;
+			GameObject clone = Instantiate(Resources.Load("Prefabs/lineLazer")) as GameObject;
 			Vector3 tPos = new Vector3(another.transform.position.x,28f, another.transform.position.z);
-			prefab.GetComponent<LineLazer>().Init(another, transform.position, tPos, insectWith.scale*2/62.5f*16, bulletRate);
+			clone.GetComponent<LineLazer>().Init(another, transform.position, tPos, insectWith.scale*2/62.5f*16, bulletRate);
 		}
 		else
 		{

@@ -47,11 +47,11 @@ public class Net : AnimObject
 		
 		if(cCollision.gameObject.tag == "Insect")
 		{
-			InsectBase tmp = cCollision.GetComponent<InsectBase>();
+			InsectBase insect = cCollision.GetComponent<InsectBase>();
 			// Insects already hit or chained are never collected.
-			if(tmp.bAttacked || tmp.bLined)
+			if(insect.bAttacked || insect.bLined)
 				return;
-			coveredInsects.Add(tmp);							
+			coveredInsects.Add(insect);							
 		}
 	}
 	

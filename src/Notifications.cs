@@ -50,9 +50,9 @@ public class Notifications
 		ts1 = new System.TimeSpan(GameInfo.memberInfo.startTick);
 	    ts2 = new System.TimeSpan(System.DateTime.Now.Ticks);
 		
-		double temp=ts2.Subtract(ts1).TotalMinutes;
+		double elapsedMinutes=ts2.Subtract(ts1).TotalMinutes;
 		// When more than 80% of the current refill period has passed, nothing is rescheduled.
-		if(temp>GameInfo.memberInfo.totalMinutes*0.8f )
+		if(elapsedMinutes>GameInfo.memberInfo.totalMinutes*0.8f )
 			return;
 		GameInfo.memberInfo.startTick = System.DateTime.Now.Ticks;
 		

@@ -31,12 +31,12 @@ public class ScrollListController : MonoBehaviour {
 		}
 		if(Input.GetMouseButtonUp(0)){
 			
-			// ScrollPosition runs from 0 to 1, so one item is 1/(itemCount-1). With 5 items, i is
-			// 0.25 and i2 is 0.125. itemCount must be above 1.
+			// ScrollPosition runs from 0 to 1, so one item is 1/(itemCount-1). With 5 items,
+			// itemStep is 0.25 and halfStep is 0.125. itemCount must be above 1.
 			float sp = scrollList.ScrollPosition - currentValue;	//滚动格数
 			Vector3 sp3 = Input.mousePosition - currentMPos; //移动距离
-			float i = 1/(itemCount-1);
-			float i2 = 1/(itemCount-1)/2;
+			float itemStep = 1/(itemCount-1);
+			float halfStep = 1/(itemCount-1)/2;
 			// A release within 10 pixels of the press on both axes counts as a tap and does not
 			// scroll.
 			if(sp3.x < 10 && sp3.x>-10 && sp3.y<10 && sp3.y>-10){
@@ -44,15 +44,15 @@ public class ScrollListController : MonoBehaviour {
 			}else{
 				// Past one full item, the index jumps by the whole items crossed and then moves
 				// one more if in range. Between half and one item it moves one; less snaps back.
-				if(sp>i){
-					CurrentStoryIndex = CurrentStoryIndex + (int)(sp/i);
+				if(sp>itemStep){
+					CurrentStoryIndex = CurrentStoryIndex + (int)(sp/itemStep);
 					ScrollRight();
-				}else if(sp<-i){
-					CurrentStoryIndex = CurrentStoryIndex + (int)(sp/i);
+				}else if(sp<-itemStep){
+					CurrentStoryIndex = CurrentStoryIndex + (int)(sp/itemStep);
 					ScrollLeft();
-				}else if(sp>i2){
+				}else if(sp>halfStep){
 					ScrollRight();
-				}else if(sp<-i2){
+				}else if(sp<-halfStep){
 					ScrollLeft();
 				}else{
 					scrollList.ScrollToItem(CurrentStoryIndex,1,easetype);

@@ -25,7 +25,7 @@ public class SoundManager {
     private AudioClip ShowTask;
     private AudioClip Surprise;
     private AudioClip LittleGameOver;
-    private AudioClip LitterGameResult;
+    private AudioClip LittleGameResult;
     private AudioClip LittleGameBg;
     private AudioClip MuchCoinBg;
 	private AudioClip Bomb;
@@ -54,7 +54,7 @@ public class SoundManager {
         SwitchWeapon = (AudioClip)Resources.Load("Sounds/SwitchWeapon");
         SwitchWeaponGrade = (AudioClip)Resources.Load("Sounds/SwitchWeaponGrade");
         ShuiPao = (AudioClip)Resources.Load("Sounds/ShuiPao");
-        LitterGameResult = (AudioClip)Resources.Load("Sounds/LittleGameResult");
+        LittleGameResult = (AudioClip)Resources.Load("Sounds/LittleGameResult");
         MuchCoinBg = (AudioClip)Resources.Load("Sounds/MuchCoinBg");
 
         BAttack = new AudioClip[5];
@@ -268,7 +268,7 @@ public class SoundManager {
             return;
         }
 
-        audioSound.PlayOneShot(LitterGameResult);
+        audioSound.PlayOneShot(LittleGameResult);
     }
 
     public void PlaySurprise()

@@ -8,11 +8,11 @@ public class helpPlaneController : MonoBehaviour
     public UIPanel helpPlane;
     public UIScrollList usList;
     public GameObject[] items;
-    private float f;
+    private float leftDelta;
     private Vector3 pos;
     private bool touchStatus;
-    private int count1;
-    private int count2;
+    private int nextCount;
+    private int prevCount;
     private int pageItem;
     private int pageCount;
     private Vector3 itemPos;
@@ -20,8 +20,8 @@ public class helpPlaneController : MonoBehaviour
     {
         // Page count is fixed at 4, so items must hold at least four entries.
         pageCount = 4;
-        count1 = 0;
-        count2 = 0;
+        nextCount = 0;
+        prevCount = 0;
         pageItem = 0;
         touchStatus = false;
         pos = Vector3.zero;
@@ -37,21 +37,21 @@ public class helpPlaneController : MonoBehaviour
         {
             if (Input.mousePosition != pos)
             {
-                // Positive f means the pointer moved left, which counts toward the next page.
-                f = pos.x - Input.mousePosition.x;
+                // Positive leftDelta means the pointer moved left, which counts toward the next page.
+                leftDelta = pos.x - Input.mousePosition.x;
                 pos = Input.mousePosition;
-                if (f > 0)
+                if (leftDelta > 0)
                 {
-                    count1++;
+                    nextCount++;
                 }
                 else
                 {
-                    count2++;
+                    prevCount++;
                 }
-                if (count1 > 2)
+                if (nextCount > 2)
                 {
                     print("DD");
-                    count1 = 0;
+                    nextCount = 0;
                     // Swaps the page object into slot 0's position, keeping slot 0 paired with the
                     // visible page.
                     if (pageItem < pageCount - 1)
@@ -65,10 +65,10 @@ public class helpPlaneController : MonoBehaviour
                     // Ending the touch after a flip lets one drag turn at most one page.
                     touchStatus = false;
                 }
-                if (count2 > 2)
+                if (prevCount > 2)
                 {
                     print("AD");
-                    count2 = 0;
+                    prevCount = 0;
                     if (pageItem > 0)
                     {
                         pageItem--;
@@ -87,9 +87,9 @@ public class helpPlaneController : MonoBehaviour
         if (Input.GetMouseButtonUp(0))
         {
             touchStatus = false;
-            f = 0;
-            count1 = 0;
-            count2 = 0;
+            leftDelta = 0;
+            nextCount = 0;
+            prevCount = 0;
 
         }
     }
